@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using AlnoLor;
+using AlnoLor.UI;
+using MainGame;
+
+namespace MainGame {
+/// <summary>
+/// Purchase popup for a player: shows coins owned against cost_coin and offers buy only when
+/// affordable.
+/// </summary>
+public class UI_BuyItem : BaseUGUI {
+    public const string OPEN_ID = "OPEN_UI_BuyItem";
+    public const string CLOSE_ID = "CLOSE_UI_BuyItem";
+
+    public Image img_bg;
+    public Text text_content;
+    public Text text_progress;
+    public Button btn_ok;
+    public Button btn_buy;
+
+    public Action onClick_btn_ok;
+    public Action onClick_btn_buy;
+    public ShopItem cacheItem;
+
+    public UI_BuyItem() {
+        _uiData.uiName = "UI_BuyItem";
+        _uiData.pkgName = "Assets/data/ui/ui_buyItem.prefab";
+    }
+
+    protected override void _OnLoaded() {
+        _uiSeeker = new UISeeker(_uiData.rootObj.transform);
+        img_bg = _uiSeeker.SeekUI<Image>("*img_bg");
+        text_content = _uiSeeker.SeekUI<Text>("*img_bg/*text_content");
+        text_progress = _uiSeeker.SeekUI<Text>("*img_bg/*text_progress");
+        btn_ok = _uiSeeker.SeekUI<Button>("*img_bg/*btn_ok");
+        btn_buy = _uiSeeker.SeekUI<Button>("*img_bg/*btn_buy");
+        btn_ok.onClick.AddListener(() => { if (this.onClick_btn_ok != null) this.onClick_btn_ok(); });
+        btn_buy.onClick.AddListener(() => { if (this.onClick_btn_buy != null) this.onClick_btn_buy(); });
+    }
+
+    protected override void _OnPreShow() {
+        _SetCostData();
+        base._OnPreShow();
+    }
+
+    private void _SetCostData() {
+        if (cacheItem == null) {
+            return;
+        }
+        _HandleDisplayPlayer();
+    }
+
+    private void _HandleDisplayPlayer() {
+        if (this.cacheItem.playerConfig == null) {
+            return;
+        }
+
+        text_content.text = cacheItem.desc;
+        var formatStr = "{0}/{1}";
+        text_progress.text = string.Format(formatStr, GameManager.instance.coinCount, cacheItem.playerConfig.cost_coin);
+
+        // At equal amounts buying is allowed, e.g. 500 coins against cost 500.
+        var isEnougth = (GameManager.instance.coinCount >= cacheItem.playerConfig.cost_coin);
+        if (isEnougth) {
+            this.btn_buy.gameObject.SetActive(true);
+            // With two buttons shown, OK moves left to make room for buy; alone it is centred.
+            btn_ok.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-147, -126, 0);
+        }
+        else {
+            this.btn_buy.gameObject.SetActive(false);
+            btn_ok.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, -126, 0);
+        }
+    }}
+}

@@ -1,0 +1,42 @@
+using System;
+using AlnoLor.UI;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace MainGame
+{
+    //导航界面
+    public class UI_Guide : BaseUGUI
+    {
+        public const string OPEN_ID = "OPEN_UI_Guide";
+        public const string CLOSE_ID = "CLOSE_UI_Guide";
+
+		public Button btn_ok;
+	    public Action onClick_btn_ok;
+
+		
+	    /// <summary>
+	    /// A sort order of 10 draws the prompt above screens left at the default order.
+	    /// </summary>
+	    public UI_Guide ()
+        {
+        	_uiData.uiName = "UI_Guide";
+        	_uiData.pkgName = "Assets/data/ui/ui_guide.prefab";
+            _uiData.sortOrder = 10;
+        }
+	
+        protected override void _OnLoaded()
+        {
+            base._OnLoaded();
+			_uiSeeker = new UISeeker (_uiData.rootObj.transform);
+			btn_ok = _uiSeeker.SeekUI<Button> ("*btn_ok");
+			// The click does nothing unless onClick_btn_ok is assigned.
+			btn_ok.onClick.AddListener (delegate {
+				if (onClick_btn_ok != null) {
+					onClick_btn_ok ();
+				}
+			});
+        }
+    }
+}

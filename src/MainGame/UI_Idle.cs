@@ -1,0 +1,189 @@
+using System;
+using AlnoLor.UI;
+using AlnoLor.Utils;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+namespace MainGame
+{
+    /// <summary>
+    /// Main menu screen with the best score, a blinking hint, shop and settings buttons, the coin
+    /// count and the red notice dots.
+    /// </summary>
+    public class UI_Idle : BaseUGUI
+    {
+		public const string OPEN_ID = "OPEN_UI_Idle";
+		public const string CLOSE_ID = "CLOSE_UI_Idle";
+
+		public EventTrigger img_bg;
+		public Text text_best;
+		public Text text_hint;
+		public Button btn_noads;
+		public Button btn_rank;
+		public Button btn_shop;
+		public Image img_node;
+		public Button btn_set;
+		public Image img_set_node;
+		public GameObject set_panel;
+		public Button btn_music_on;
+		public Button btn_music_off;
+		public Button btn_restore;
+		public Button btn_facebook;
+		public Image img_facebook_node;
+		public Image img_coin;
+		public Text text_coin;
+		public GameObject img_title2;
+        public Action onClick_btn_noads;
+	    public Action onClick_btn_rank;
+	    public Action onClick_btn_shop;
+	    public Action onClick_btn_set;
+	    public Action onClick_btn_music_on;
+	    public Action onClick_btn_music_off;
+	    public Action onClick_btn_restore;
+	    public Action onClick_btn_facebook;
+
+		/// <summary>
+		/// Loaded again from local data on every show; once the stored flag is true the settings
+		/// and Facebook red dots stay hidden.
+		/// </summary>
+		public bool isFacebookWatched = false;
+	
+
+	    public UI_Idle ()
+        {
+        	_uiData.uiName = "UI_Idle";
+        	_uiData.pkgName = "Assets/data/ui/ui_idle.prefab";
+        }
+	
+	    protected override void _OnLoaded()
+	    {
+	    	base._OnLoaded ();
+			_uiSeeker = new UISeeker (_uiData.rootObj.transform);
+			img_bg = _uiSeeker.SeekUI<EventTrigger> ("*img_bg");
+			text_best = _uiSeeker.SeekUI<Text> ("*text_best");
+			text_hint = _uiSeeker.SeekUI<Text> ("*text_hint");
+			btn_noads = _uiSeeker.SeekUI<Button> ("*btn_noads");
+			btn_rank = _uiSeeker.SeekUI<Button> ("btns/*btn_rank");
+			btn_shop = _uiSeeker.SeekUI<Button> ("btns/*btn_shop");
+			img_node = _uiSeeker.SeekUI<Image> ("btns/*btn_shop/*img_node");
+			btn_set = _uiSeeker.SeekUI<Button> ("btns/*btn_set");
+			img_set_node = _uiSeeker.SeekUI<Image> ("btns/*btn_set/*img_set_node");
+			set_panel = _uiSeeker.SeekUI<GameObject> ("btns/*set_panel");
+			btn_music_on = _uiSeeker.SeekUI<Button> ("btns/*set_panel/*btn_music_on");
+			btn_music_off = _uiSeeker.SeekUI<Button> ("btns/*set_panel/*btn_music_off");
+			btn_restore = _uiSeeker.SeekUI<Button> ("btns/*set_panel/*btn_restore");
+			btn_facebook = _uiSeeker.SeekUI<Button> ("btns/*set_panel/*btn_facebook");
+			img_facebook_node = _uiSeeker.SeekUI<Image> ("btns/*set_panel/*btn_facebook/*img_facebook_node");
+			img_coin = _uiSeeker.SeekUI<Image> ("*img_coin");
+			text_coin = _uiSeeker.SeekUI<Text> ("*img_coin/*text_coin");
+			img_title2 = _uiSeeker.SeekUI<GameObject> ("*img_title2");
+			btn_noads.onClick.AddListener (delegate {
+				if (onClick_btn_noads != null) {
+					onClick_btn_noads ();
+				}
+			});
+			btn_rank.onClick.AddListener (delegate {
+				if (onClick_btn_rank != null) {
+					onClick_btn_rank ();
+				}
+			});
+			btn_shop.onClick.AddListener (delegate {
+				if (onClick_btn_shop != null) {
+					onClick_btn_shop ();
+				}
+			});
+			btn_set.onClick.AddListener (delegate {
+				if (onClick_btn_set != null) {
+					onClick_btn_set ();
+				}
+			});
+			btn_music_on.onClick.AddListener (delegate {
+				if (onClick_btn_music_on != null) {
+					onClick_btn_music_on ();
+				}
+			});
+			btn_music_off.onClick.AddListener (delegate{
+				if (onClick_btn_music_off != null) {
+					onClick_btn_music_off ();
+				}
+			});
+			btn_restore.onClick.AddListener (delegate{
+				if (onClick_btn_restore != null) {
+					onClick_btn_restore ();
+				}
+			});
+			btn_facebook.onClick.AddListener (delegate {
+				if (onClick_btn_facebook != null) {
+					onClick_btn_facebook ();
+				}
+			});
+			
+			if (IOSHelper.CheckIsIPhoneX())
+			{
+				IOSHelper.MoveRectTransform(btn_noads.GetComponent<RectTransform>());
+				IOSHelper.MoveRectTransform(img_coin.GetComponent<RectTransform>());
+			}
+	    }
+
+		protected override void _OnPreShow()
+		{
+			// Read before the red dots are refreshed below, because they depend on this flag.
+			isFacebookWatched = LocalData.instance.GetBool("FACEBOOK", false);
+			base._OnPreShow();
+			UpdateFacebookRedNode();
+			// The settings panel always opens closed, whatever state it was left in.
+			set_panel.SetActive(false);
+			UpdateMusicBtn();
+			UpdateRedNode();
+			UpdateCoin();
+			UpdateNoAds();
+			text_best.text = GameManager.instance.highestScoreStr;
+		}
+
+		public void UpdateFacebookRedNode()
+		{
+			img_facebook_node.gameObject.SetActive(!isFacebookWatched);
+			img_set_node.gameObject.SetActive(!isFacebookWatched);
+		}
+
+		public void UpdateNoAds()
+		{
+			btn_noads.gameObject.SetActive(!ADManager.instance.isRemovedAds);
+		}
+
+		public void UpdateCoin()
+		{
+			text_coin.text = GameManager.instance.cointStr;
+		}
+
+		protected override void _OnShowed()
+		{
+			base._OnShowed();
+			text_hint.gameObject.SetActive(true);
+			// Flips the hint on and off once per second with no end, so it blinks for as long as
+			// the menu is shown.
+			_AutoAddTimer(1, _UpdateHint, -1);
+		}
+
+		private void _UpdateHint()
+		{
+			text_hint.gameObject.SetActive(!text_hint.gameObject.activeSelf);
+		}
+
+	    public void UpdateRedNode()
+		{
+			img_node.gameObject.SetActive(ShopManager.instance.hasNew);
+		}
+
+		public void UpdateMusicBtn()
+		{
+			// Only one music button shows at a time: the "off" button while music plays, the "on"
+			// button while it is muted.
+			btn_music_off.gameObject.SetActive(GameManager.instance.isMusicOn);
+			btn_music_on.gameObject.SetActive(!GameManager.instance.isMusicOn);
+		}
+
+    }
+}
