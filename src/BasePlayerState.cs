@@ -25,6 +25,7 @@ abstract class BasePlayerState : BaseState {
     {
         this.owner = owner;
         id = (int)ePlayerState;
+        currentState = ePlayerState;
     }
 
     public virtual EPlayerState GetNextState()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using AlnoLor;
+using LTGame;
 
 /// <summary>
 /// Moves at a constant world-space velocity each frame; Init does nothing.

@@ -1,4 +1,4 @@
-using AlnoLor.Utils;
+using LTGame.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +21,7 @@ class RGSDK
     private string _uniqId;
     private string _deviceType;
     private string _channelId;
-    private string _hostUrl = "https://www.stats-service.example";
+    private string _hostUrl = Environment.GetEnvironmentVariable("RGSDK_HOST_URL") ?? "https://www.stats-service.example";
     private static readonly string DefaultUserAgent = "RGSDK_LT";
 
     public RGSDK(string gameName, int gameId, string channelId)

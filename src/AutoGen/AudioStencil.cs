@@ -1,7 +1,7 @@
 //  File : Assets/data/table/AudioStencil.xlsx
 // Sheet : AudioStencil
 
-using AlnoLor;
+using LTGame;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

@@ -1,7 +1,7 @@
 //  File : Assets/data/table/BoxStencil.xlsx
 // Sheet : BoxStencil
 
-using AlnoLor;
+using LTGame;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

@@ -1,7 +1,7 @@
 //  File : Assets/data/table/ChipStencil.xlsx
 // Sheet : ChipStencil
 
-using AlnoLor;
+using LTGame;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

@@ -1,7 +1,7 @@
 //  File : Assets/data/table/PlayerStencil.xlsx
 // Sheet : PlayerStencil
 
-using AlnoLor;
+using LTGame;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

@@ -1,7 +1,7 @@
 //  File : Assets/data/table/RideStencil.xlsx
 // Sheet : RideStencil
 
-using AlnoLor;
+using LTGame;
 using System.Xml.Serialization;
 
 namespace AutoGen

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AlnoLor;
+using LTGame;
 
 namespace AutoGen {
 	/// <summary>

@@ -1,4 +1,4 @@
-using AlnoLor.UI;
+using LTGame.UI;
 using UnityEngine;
 using DG.Tweening;
 

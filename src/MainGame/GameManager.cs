@@ -481,6 +481,7 @@ namespace MainGame
                 LocalData.instance.SaveInt(SCORE_KEY, (int)(highestScore * 10));
                 LocalData.instance.SaveAll();
             }
+            LTEventCenter.SendNotify("SHOP_UNLOCK_CHECK");
         }
 
         /// <summary>

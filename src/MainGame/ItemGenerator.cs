@@ -1,5 +1,5 @@
 using UnityEngine;
-using AlnoLor;
+using LTGame;
 
 namespace MainGame
 {
@@ -19,6 +19,9 @@ namespace MainGame
 		/// </summary>
 		private int _fishSkipIndex = 20;
 
+		int _portalGenStep = 0;
+		const int PORTAL_GEN_STEP = 15;
+
 		public ItemGenerator(Transform parent)
 		{
 			_parent = parent;
@@ -31,6 +34,7 @@ namespace MainGame
 		{
 			coinGenStep = 0;
 			_fishSkipIndex = 20;
+			_portalGenStep = 0;
 		}
 
 		public void Reset()
@@ -86,6 +90,25 @@ namespace MainGame
 		{
 			_GenCoinAndEnergy(index);
 			_GenFish(index);
+			_GenPortal(index);
+		}
+
+		/// <summary>
+		/// A ring every PORTAL_GEN_STEP columns, still or moving.
+		/// </summary>
+		private void _GenPortal(int index)
+		{
+			_portalGenStep++;
+			if (_portalGenStep < PORTAL_GEN_STEP)
+			{
+				return;
+			}
+			_portalGenStep = 0;
+			GameObject itemObj = AlnoLorObjPool.instance.GetObj("portal");
+			itemObj.transform.SetParent(_itemObj.transform);
+			itemObj.transform.position = new Vector3(index, 6, 0);
+			itemObj.GetComponent<GamePortal>().Init((GamePortal.EMoveType)Random.Range(0, 3));
+			itemObj.SetActive(true);
 		}
 
 		private void _GenCoinAndEnergy(int index)

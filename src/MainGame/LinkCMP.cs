@@ -1,5 +1,5 @@
 using UnityEngine;
-using AlnoLor;
+using LTGame;
 
 namespace MainGame
 {

@@ -254,7 +254,7 @@ namespace MainGame
 
                 var item = new ShopItem()
                 {
-                    unlockState = ride.rideType==ERideState.PERFECTIVE?EShopItemSaveState.USING: EShopItemSaveState.LOCK,
+                    unlockState = ride.rideType==ERideState.PERFECTIVE?EShopItemSaveState.USED: EShopItemSaveState.LOCKED,
                     itemType = EShopItemType.RIDE,
                     rideData = _rideDatas[i],
                     isSelected = _selectID == ride.id,

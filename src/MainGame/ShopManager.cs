@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AlnoLor;
-using AlnoLor.Utils;
+using LTGame;
+using LTGame.Utils;
 
 namespace MainGame {
     /// <summary>

@@ -1,4 +1,4 @@
-using AlnoLor.Res;
+using LTGame.Res;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using AlnoLor;
-using AlnoLor.UI;
+using LTGame;
+using LTGame.UI;
 using MainGame;
 
 namespace MainGame {

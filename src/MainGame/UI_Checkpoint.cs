@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using AlnoLor;
-using AlnoLor.UI;
+using LTGame;
+using LTGame.UI;
 
 namespace MainGame {
 /// <summary>

@@ -1,10 +1,10 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using AlnoLor;
-using AlnoLor.UI;
+using LTGame;
+using LTGame.UI;
 using MainGame;
-using AlnoLor.Res;
+using LTGame.Res;
 
 namespace MainGame {
 /// <summary>

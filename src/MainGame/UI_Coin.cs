@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using AlnoLor;
-using AlnoLor.UI;
+using LTGame;
+using LTGame.UI;
 using DG.Tweening;
 
 namespace MainGame {

@@ -1,5 +1,5 @@
 using System;
-using AlnoLor.UI;
+using LTGame.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -261,7 +261,7 @@ namespace MainGame
             else
 			{
 				parent.transform.GetChild(0).GetComponent<Text>().text = count + " ";
-				parent.transform.GetChild(1).GetComponent<Image>().sprite = AlnoLor.Res.LTABLoader.instance.LoadDataImmediate<Sprite>(ChestManager.instance.GetChestIcon(chestLevel));
+				parent.transform.GetChild(1).GetComponent<Image>().sprite = LTGame.Res.LTABLoader.instance.LoadDataImmediate<Sprite>(ChestManager.instance.GetChestIcon(chestLevel));
 				parent.gameObject.SetActive(true);
 			}
 		}

@@ -1,4 +1,4 @@
-using AlnoLor.UI;
+using LTGame.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

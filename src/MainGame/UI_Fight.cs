@@ -1,5 +1,5 @@
 using DG.Tweening;
-using AlnoLor.UI;
+using LTGame.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,6 +1,6 @@
 using System;
-using AlnoLor.UI;
-using AlnoLor.Utils;
+using LTGame.UI;
+using LTGame.Utils;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,7 @@
 using System;
-using AlnoLor;
-using AlnoLor.Res;
-using AlnoLor.UI;
+using LTGame;
+using LTGame.Res;
+using LTGame.UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

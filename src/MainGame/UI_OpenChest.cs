@@ -1,7 +1,7 @@
 using DG.Tweening;
-using AlnoLor;
-using AlnoLor.Res;
-using AlnoLor.UI;
+using LTGame;
+using LTGame.Res;
+using LTGame.UI;
 using SuperScrollView;
 using System;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace MainGame
         public ShopItem cacheItem;
 
         List<ChestReward> _rewardList;
-        AlnoLor.LTMarkObj[] _markObjs;
+        LTGame.LTMarkObj[] _markObjs;
         public UI_OpenChest()
         {
             _uiData.uiName = "UI_OpenChest";
@@ -48,7 +48,7 @@ namespace MainGame
         {
             base._OnLoaded();
 
-            _uiSeeker = new AlnoLor.UI.UISeeker(_uiData.rootObj.transform);
+            _uiSeeker = new LTGame.UI.UISeeker(_uiData.rootObj.transform);
             bg = _uiSeeker.SeekUI<Image>("*bg");
             img_chest = _uiSeeker.SeekUI<Image>("*img_chest");
             baoxiang_ani = _uiSeeker.SeekUI<GameObject>("*img_chest/*baoxiang_ani");
@@ -71,7 +71,7 @@ namespace MainGame
                     onClick_btn_collect();
                 }
             });
-            _markObjs = baoxiang_ani.GetComponentsInChildren<AlnoLor.LTMarkObj>();
+            _markObjs = baoxiang_ani.GetComponentsInChildren<LTGame.LTMarkObj>();
         }
 
         protected override void _OnPreShow()
@@ -225,7 +225,7 @@ namespace MainGame
                         if (rideData != null) {
                             // A ride that is over its required count, or any ride of type NORMAL,
                             // is shown as its coin value.
-                            if (rideData.currentCount > rideData.maxRequireCount || rideData.rideType == ERideType.NORMAL) {//骑行器满级了，就变成鹏币
+                            if (rideData.currentCount > rideData.maxRequireCount || rideData.rideType == ERideState.PERFECTIVE) {//骑行器满级了，就变成鹏币
                                 item.ChangeToCoin();                                
                             }
                         }

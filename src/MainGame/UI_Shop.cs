@@ -1,11 +1,11 @@
-using AlnoLor.Res;
-using AlnoLor.UI;
+using LTGame.Res;
+using LTGame.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using SuperScrollView;
-using static AlnoLor.UI.BaseUGUI;
-using AlnoLor;
+using static LTGame.UI.BaseUGUI;
+using LTGame;
 
 namespace MainGame
 {
@@ -48,7 +48,7 @@ namespace MainGame
         protected override void _OnLoaded()
         {
             base._OnLoaded();
-            _uiSeeker = new AlnoLor.UI.UISeeker(_uiData.rootObj.transform);
+            _uiSeeker = new LTGame.UI.UISeeker(_uiData.rootObj.transform);
             btn_back = _uiSeeker.SeekUI<Button>("*btn_back");
             btn_charactor = _uiSeeker.SeekUI<Button>("*btn_charactor");
             btn_ride = _uiSeeker.SeekUI<Button>("*btn_ride");

@@ -1,4 +1,4 @@
-using AlnoLor.Res;
+using LTGame.Res;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace MainGame
 {
 
-    public class UI_Sign : AlnoLor.UI.BaseUGUI
+    public class UI_Sign : LTGame.UI.BaseUGUI
     {
         public const string OPEN_ID = "OPEN_UI_Sign";
         public const string CLOSE_ID = "CLOSE_UI_Sign";
@@ -27,7 +27,7 @@ namespace MainGame
         protected override void _OnLoaded()
         {
             base._OnLoaded();
-            _uiSeeker = new AlnoLor.UI.UISeeker(_uiData.rootObj.transform);
+            _uiSeeker = new LTGame.UI.UISeeker(_uiData.rootObj.transform);
             content_all = _uiSeeker.SeekUI<GameObject>("*content_all");
             btn_ok = _uiSeeker.SeekUI<Button>("*btn_ok");
 

@@ -6,7 +6,7 @@ namespace MainGame
     /// <summary>
     /// Dialog with a single button; the caller sets the title and content texts.
     /// </summary>
-    public class UI_Skipads :AlnoLor.UI.BaseUGUI
+    public class UI_Skipads :LTGame.UI.BaseUGUI
     {
         public Button btn_ok;
         public Text text_title;
@@ -24,7 +24,7 @@ namespace MainGame
         /// </summary>
         protected override void _OnLoaded()
         {
-            _uiSeeker = new AlnoLor.UI.UISeeker(_uiData.rootObj.transform);
+            _uiSeeker = new LTGame.UI.UISeeker(_uiData.rootObj.transform);
             btn_ok = _uiSeeker.SeekUI<Button>("*btn_ok");
             text_title= _uiSeeker.SeekUI<Text>("img_titlebg/*text_title");
             text_content= _uiSeeker.SeekUI<Text>("*text_content");

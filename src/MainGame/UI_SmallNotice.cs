@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace MainGame
 {
-    public class UI_SmallNotice : AlnoLor.UI.BaseUGUI
+    public class UI_SmallNotice : LTGame.UI.BaseUGUI
     {
         public const string OPEN_ID = "OPEN_UI_SmallNotice";
         public const string CLOSE_ID = "CLOSE_UI_SmallNotice";
@@ -24,7 +24,7 @@ namespace MainGame
 
         protected override void _OnLoaded()
         {
-            _uiSeeker = new AlnoLor.UI.UISeeker(_uiData.rootObj.transform);
+            _uiSeeker = new LTGame.UI.UISeeker(_uiData.rootObj.transform);
             img_bg = _uiSeeker.SeekUI<Image>("*img_bg");
             btn_ok = _uiSeeker.SeekUI<Button>("*img_bg/*btn_ok");
             text_context = _uiSeeker.SeekUI<Text>("*img_bg/*text_context");

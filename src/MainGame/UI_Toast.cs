@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 namespace MainGame
 {
-    public class UI_Toast : AlnoLor.UI.BaseUGUI
+    public class UI_Toast : LTGame.UI.BaseUGUI
     {
         public Image img_bg;
         public Text text_content;
@@ -20,7 +20,7 @@ namespace MainGame
 
         protected override void _OnLoaded()
         {
-            _uiSeeker = new AlnoLor.UI.UISeeker(_uiData.rootObj.transform);
+            _uiSeeker = new LTGame.UI.UISeeker(_uiData.rootObj.transform);
             img_bg = _uiSeeker.SeekUI<Image>("*img_bg");
             text_content = _uiSeeker.SeekUI<Text>("*img_bg/*text_content");
         }

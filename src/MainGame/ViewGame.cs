@@ -1,8 +1,8 @@
 using System.Collections;
 
 using AudioData;
-using AlnoLor;
-using AlnoLor.Res;
+using LTGame;
+using LTGame.Res;
 using UnityEngine;
 using MainGame;
 
@@ -77,6 +77,8 @@ namespace MainGame
         private const string EAT_COIN = "Assets/data/prefab/items/cjb.prefab";
         // 吃鱼
         private const string EAT_FISH = "Assets/data/prefab/items/dise.prefab";
+        // 线圈
+        private const string PORTAL_PATH = "Assets/data/prefab/items/portal.prefab";
 
         // 宝箱
         private const string CHEST_PATH = "Assets/data/prefab/items/baoxiang_ani.prefab";
@@ -139,6 +141,7 @@ namespace MainGame
             l.AddLoadData(EAT_COIN);
             // 吃鱼
             l.AddLoadData(EAT_FISH);
+            l.AddLoadData(PORTAL_PATH);
 
             // 鱼
             for (int i = 1; i <= 2; i++)
@@ -244,6 +247,7 @@ namespace MainGame
             AlnoLorObjPool.instance.AddObjPool(new AlnoLorObjPollData(l.GetObj(EAT_COIN) as GameObject, 1, 1));
             // 吃鱼
             AlnoLorObjPool.instance.AddObjPool(new AlnoLorObjPollData(l.GetObj(EAT_FISH) as GameObject, 1, 1));
+            AlnoLorObjPool.instance.AddObjPool(new AlnoLorObjPollData(l.GetObj(PORTAL_PATH) as GameObject, 2, 4));
             yield return null;
             // Plants are pooled under the explicit key "plants", not under the prefab name.
             AlnoLorObjPool.instance.AddObjPool(new AlnoLorObjPollData("plants", l.GetObj(BG_PLANTS_PATH) as GameObject, 2, 2));

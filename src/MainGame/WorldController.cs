@@ -157,7 +157,7 @@ namespace MainGame
 			_itemGenerator.GenBigFish(pos);
 			// The number sent tells the checkpoint UI which event happened: 1 for the big fish, 2
 			// for chenchuan.
-			AlnoLor.LTEventCenter.SendNotify("OPEN_UI_Checkpoint", 1);
+			LTGame.LTEventCenter.SendNotify("OPEN_UI_Checkpoint", 1);
 		}
 
 		public void GenChenchuan()
@@ -167,7 +167,7 @@ namespace MainGame
 			pos.y = 0;
 			pos.z = 0;
 			_itemGenerator.GenChenchuan(pos);
-			AlnoLor.LTEventCenter.SendNotify("OPEN_UI_Checkpoint", 2);
+			LTGame.LTEventCenter.SendNotify("OPEN_UI_Checkpoint", 2);
 		}
 	}
 }

@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine's Animation and AnimationState (written from their callers, not Unity's code). Nothing moves; plays are recorded.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Animation : Behaviour
+    {
+        /// <summary>Name of the clip Play() plays (not Unity's API: Unity holds an AnimationClip here).</summary>
+        public string clipName = "";
+        private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
+        private string _playing;
+
+        public bool isPlaying { get { return _playing != null; } }
+
+        /// <summary>The clip last played, until Stop (not Unity's API).</summary>
+        public string playingClip { get { return _playing; } }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState state;
+                if (!_states.TryGetValue(name, out state))
+                {
+                    state = new AnimationState { name = name };
+                    _states[name] = state;
+                }
+                return state;
+            }
+        }
+
+        public bool Play()
+        {
+            return Play(clipName);
+        }
+
+        public bool Play(string animation)
+        {
+            _playing = animation;
+            this[animation].time = 0;
+            return true;
+        }
+
+        public void Sample()
+        {
+        }
+
+        public void Stop()
+        {
+            _playing = null;
+        }
+    }
+
+    public sealed class AnimationState
+    {
+        public string name;
+        public float time;
+        public float speed = 1;
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine's Application (written from its callers, not Unity's code).
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+        public static int targetFrameRate { get; set; }
+        public static bool isEditor { get { return false; } }
+        public static string persistentDataPath { get { return System.IO.Directory.GetCurrentDirectory(); } }
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL: " + url);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine's AudioClip (written from its callers, not Unity's code). Silent, named placeholder.
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        public float length { get { return 1; } }
+    }
+}

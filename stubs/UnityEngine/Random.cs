@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine's Random (written from its callers, not Unity's code).
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random _random = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            _random = new System.Random(seed);
+        }
+
+        /// <summary>An int in [min, max); min when max &lt;= min.</summary>
+        public static int Range(int min, int max)
+        {
+            if (max <= min)
+            {
+                return min;
+            }
+            return _random.Next(min, max);
+        }
+
+        /// <summary>A float in [min, max], both ends included.</summary>
+        public static float Range(float min, float max)
+        {
+            return min + (max - min) * (float)(_random.Next(0, 16777217) / 16777216.0);
+        }
+
+        public static float value
+        {
+            get { return Range(0f, 1f); }
+        }
+    }
+}

@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.Linq;
+using LTGame;
+using MainGame;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A run: started from the idle screen, scored, ended on a stick; rings, pickups, the reward stage
+/// and the race fish, met by the player as the game places them.
+/// </summary>
+public class RunTests
+{
+    const string PORTAL_PATH = "Assets/data/prefab/items/portal.prefab";
+
+    static PlayerController _Player()
+    {
+        return GlobalUnit.followCamera.m_target;
+    }
+
+    /// <summary>Touches the idle screen and keeps holding: the run starts on the swing.</summary>
+    static PlayerController _StartRun()
+    {
+        TestGame.Launch();
+        GameHost.Down();
+        Assert.Equal(EGameState.GAME, GameManager.instance.eState);
+        return _Player();
+    }
+
+    /// <summary>Puts a pooled object on the player for one frame.</summary>
+    static GameObject _PutOnPlayer(string key)
+    {
+        GameObject obj = AlnoLorObjPool.instance.GetObj(key);
+        obj.transform.position = _Player().transform.position;
+        obj.SetActive(true);
+        GameHost.Wait(1 / 60f);
+        return obj;
+    }
+
+    [Fact]
+    public void RunFromIdleScoresAndEndsOnAStick()
+    {
+        TestGame.Launch();
+        bool gameOver = false;
+        var listener = new LTEventContainer();
+        listener.BindEvent("GAME_OVER", () => gameOver = true);
+        listener.RegistAll();
+
+        GameHost.Down();
+        Assert.True(TestGame.IsShown("UI_Fight"));
+        Assert.False(TestGame.IsShown("UI_Idle"));
+        GameHost.Wait(0.5f);
+        GameHost.Up();
+        GameHost.Wait(0.3f);
+        GameHost.Down();
+        GameHost.Wait(1f);
+        Assert.Equal(EGameState.GAME, GameManager.instance.eState);
+        Assert.True(GameManager.instance.score >= 1.5f);
+
+        // Held on, the swing goes round the hook and into the ceiling.
+        for (int i = 0; i < 600 && !gameOver; i++) {
+            GameHost.Wait(1 / 60f);
+        }
+        listener.UnRegistAll();
+        Assert.True(gameOver);
+        Assert.True(_Player().isConlision);
+        Assert.Equal(EGameState.OVER, GameManager.instance.eState);
+        GameHost.Wait(1f);
+        Assert.True(TestGame.IsShown("UI_Dead"));
+    }
+
+    [Fact]
+    public void RingsGiveCentreStreaksAndBorderAndAMissBreaksTheStreak()
+    {
+        PlayerController player = _StartRun();
+        var bonuses = new List<int>();
+        var listener = new LTEventContainer();
+        listener.BindEvent("THROUGH_PORTAL", o => bonuses.Add((int)o));
+        listener.RegistAll();
+        var center = Vector3.zero;
+        var border = new Vector3(0, -1.2f, 0);
+        var missed = new Vector3(-1.2f, 0, 0);
+
+        foreach (Vector3 offset in new[] { center, center, center, border, center, missed, center }) {
+            GameObject ring = Object.Instantiate(Engine.LoadAsset(PORTAL_PATH) as GameObject);
+            ring.transform.position = player.transform.position + offset;
+            GameHost.Wait(1 / 60f);
+            ring.SetActive(false);
+        }
+        listener.UnRegistAll();
+
+        Assert.Equal(new[] { 2, 3, 4, 1, 2, 2 }, bonuses);
+        Assert.Equal(5, GameManager.instance.throughCircleCenterCount);
+        Assert.Equal(6, GameManager.instance.throughCircleCount);
+    }
+
+    [Fact]
+    public void TheWorldPlacesRings()
+    {
+        _StartRun();
+        var rings = Engine.roots.SelectMany(r => r.GetComponentsInChildren<GamePortal>())
+            .Where(p => p.gameObject.activeInHierarchy).ToList();
+        Assert.NotEmpty(rings);
+    }
+
+    [Fact]
+    public void ACoinPaysTokensAndFliesToTheCounter()
+    {
+        _StartRun();
+        GameObject coin = _PutOnPlayer("coin");
+        int value = coin.GetComponent<GameCoin>().value;
+
+        Assert.True(value > 0);
+        Assert.Equal(value, GameManager.instance.tokenCount);
+        Assert.False(coin.activeSelf);
+        Assert.Contains(Engine.roots, r => r.GetComponent<FlyCoin>() != null);
+        GameHost.Wait(1.2f);
+        Assert.DoesNotContain(Engine.roots, r => r.GetComponent<FlyCoin>() != null);
+    }
+
+    [Fact]
+    public void AFullEnergyBarEntersAndLeavesTheRewardStage()
+    {
+        PlayerController player = _StartRun();
+        for (int i = 0; i < 100 && GameManager.instance.eState == EGameState.GAME; i++) {
+            _PutOnPlayer("energy");
+        }
+        Assert.Equal(EGameState.REWARD, GameManager.instance.eState);
+        Assert.Equal(GameManager.MAX_ENERYGY_COUNT, GameManager.instance.energyCount);
+        GameHost.Up();
+
+        GameHost.Wait(3f);
+        Assert.True(player.rideRoot.activeSelf);
+        for (int i = 0; i < 30 * 60 && GameManager.instance.eState == EGameState.REWARD; i++) {
+            GameHost.Wait(1 / 60f);
+        }
+        Assert.Equal(EGameState.GAME, GameManager.instance.eState);
+        Assert.Equal(0, GameManager.instance.energyCount);
+        Assert.False(player.rideRoot.activeSelf);
+    }
+
+    [Fact]
+    public void ACaughtRaceFishGivesItsChest()
+    {
+        _StartRun();
+        GameObject fish = AlnoLorObjPool.instance.GetObj("raceFish02");
+        fish.transform.position = _Player().transform.position;
+        fish.GetComponent<GameRaceFish>().Init();
+        fish.SetActive(true);
+        GameHost.Wait(1 / 60f);
+
+        Assert.Equal(new[] { fish.GetComponent<GameRaceFish>().chestType }, GameManager.instance.chestList);
+        Assert.False(fish.activeSelf);
+    }
+}

@@ -1,0 +1,126 @@
+using System.Linq;
+using LTGame.UI;
+using MainGame;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The shop (jobs 9 and 10): buying a character, an achievement unlocked by a run, merging a ride.
+/// </summary>
+public class ShopTests
+{
+    static void _OpenShop()
+    {
+        Assert.True(GameHost.Click("UI_Idle/btns/*btn_shop"));
+        GameHost.Wait(0.1f);
+        Assert.True(TestGame.IsShown("UI_Shop"));
+    }
+
+    static UIShopItem _Cell(string itemName)
+    {
+        var list = UIManager.instance.Get<UI_Shop>().scrollView;
+        return list.ShownItems
+            .SelectMany(row => row.GetComponent<UISubList>().list)
+            .Select(cell => cell.GetComponent<UIShopItem>())
+            .First(cell => cell.gameObject.activeSelf && cell.m_name.text == itemName);
+    }
+
+    /// <summary>
+    /// Rows share one name, so a cell is clicked as GameHost.Click does: its Button's onClick.
+    /// </summary>
+    static void _ClickCell(string itemName)
+    {
+        _Cell(itemName).GetComponent<Button>().onClick.Invoke();
+        GameHost.Wait(0.1f);
+    }
+
+    [Fact]
+    public void BuyingACoinCharacterTakesItsPriceAndSelectsIt()
+    {
+        TestGame.Launch();
+        _OpenShop();
+        var buyItem = UIManager.instance.Get<UI_BuyItem>();
+
+        // The Pirate costs 500 and a new player has no coins.
+        Assert.Equal(0, GameManager.instance.coinCount);
+        _ClickCell("Pirate");
+        Assert.True(buyItem.isShowing);
+        Assert.False(buyItem.btn_buy.gameObject.activeSelf);
+        Assert.True(GameHost.Click("UI_BuyItem/*img_bg/*btn_ok"));
+
+        GameManager.instance.AddCoin(600);
+        _ClickCell("Pirate");
+        Assert.True(GameHost.Click("UI_BuyItem/*img_bg/*btn_buy"));
+        GameHost.Wait(0.1f);
+
+        Assert.Equal(100, GameManager.instance.coinCount);
+        Assert.Equal("Pirate", ShopManager.instance.currentPlayer.name);
+        Assert.True(_Cell("Pirate").m_select.activeSelf);
+        Assert.Contains("character: Pirate", GameHost.Show());
+        Transform modelRoot = GlobalUnit.followCamera.m_target.modelRoot;
+        Assert.Equal(1, modelRoot.childCount);
+        Assert.StartsWith("player_02", modelRoot.GetChild(0).name);
+    }
+
+    [Fact]
+    public void AScoreAchievementUnlocksAfterARunThatReachesItAndIsNewUntilTheShopCloses()
+    {
+        TestGame.Launch();
+        // The Sailor needs a best score of 50: nine centre rings in a row give 2 + 3 + ... + 10.
+        GameHost.Down();
+        for (int i = 0; i < 9; i++) {
+            GameManager.instance.ThroughCenter();
+        }
+        Assert.True(GameManager.instance.score >= 50);
+        for (int i = 0; i < 1200 && GameManager.instance.eState == EGameState.GAME; i++) {
+            GameHost.Wait(1 / 60f);
+        }
+        Assert.Equal(EGameState.OVER, GameManager.instance.eState);
+        ShopItem sailor = ShopManager.instance.GetPlayerItem(3);
+        Assert.Equal("Sailor", sailor.name);
+        Assert.Equal(EShopItemSaveState.NEW, sailor.unlockState);
+        Assert.True(TestGame.IsShown("UI_SmallNotice"));
+
+        GameHost.Wait(1f);
+        Assert.True(GameHost.Click("UI_Dead/*panel_continue/*btn_continue"));
+        GameHost.Wait(0.5f);
+        Assert.True(GameHost.Click("UI_Dead/*panel_dead/*btn_restart"));
+        GameHost.Wait(0.5f);
+        _OpenShop();
+        Assert.True(_Cell("Sailor").m_new.activeSelf);
+        Assert.False(_Cell("Sailor").m_lock.activeSelf);
+
+        Assert.True(GameHost.Click("UI_Shop/*btn_back"));
+        Assert.Equal(EShopItemSaveState.UNUSED, sailor.unlockState);
+        _OpenShop();
+        Assert.False(_Cell("Sailor").m_new.activeSelf);
+    }
+
+    [Fact]
+    public void MergingAFullRideMakesItSelectable()
+    {
+        TestGame.Launch();
+        // What a chest's fragments give: the Dolphin needs 10.
+        RideManager.instance.AddFragment(202, 10);
+        _OpenShop();
+        Assert.True(GameHost.Click("UI_Shop/*btn_ride"));
+        Assert.Equal("10/10", _Cell("Dolphin").m_progressText.text);
+
+        _ClickCell("Dolphin");
+        Assert.True(TestGame.IsShown("UI_MergeItem"));
+        Assert.True(GameHost.Click("UI_MergeItem/*img_bg/*btn_megre"));
+        GameHost.Wait(0.1f);
+        Assert.True(TestGame.IsShown("UI_MergeRide"));
+        Assert.True(GameHost.Click("UI_MergeRide/*btn_ok"));
+        Assert.False(_Cell("Dolphin").m_lock.activeSelf);
+
+        _ClickCell("Dolphin");
+        Assert.False(TestGame.IsShown("UI_MergeItem"));
+        Assert.Equal("Dolphin", RideManager.instance.currentRide.name);
+        Assert.Contains("ride: Dolphin", GameHost.Show());
+        Transform rideRoot = GlobalUnit.followCamera.m_target.rideRoot.transform;
+        Assert.Equal(1, rideRoot.childCount);
+        Assert.StartsWith("ride_02", rideRoot.GetChild(0).name);
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game in-process as the host does, on a fresh save folder, with every static singleton
+/// of the game and the framework reset first, so each test sees a new launch.
+/// </summary>
+static class TestGame
+{
+    public static string saveFolder;
+    /// <summary>The stats host the game reports to during the tests, on this machine.</summary>
+    public static readonly StatsServer.StatsHost stats = _StartStats();
+
+    static StatsServer.StatsHost _StartStats()
+    {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var host = new StatsServer.StatsHost(port) { onLine = null };
+        Environment.SetEnvironmentVariable("RGSDK_HOST_URL", host.url);
+        return host;
+    }
+
+    public static void Launch()
+    {
+        saveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(saveFolder);
+        Relaunch();
+    }
+
+    /// <summary>A new launch on the same save folder.</summary>
+    public static void Relaunch(bool debug = false)
+    {
+        ResetStatics();
+        GameHost.Launch(saveFolder, debug);
+        for (int i = 0; i < 600 && !IsShown("UI_Idle"); i++)
+        {
+            GameHost.Wait(1 / 60f);
+        }
+    }
+
+    public static bool IsShown(string uiName)
+    {
+        return LTGame.UI.UIManager.instance.shownUIs.Any(ui => ui.uiName == uiName);
+    }
+
+    static void ResetStatics()
+    {
+        Engine.Reset();
+        _ = stats;
+        var assemblies = new[] { typeof(MainGame.GameManager).Assembly, typeof(LTGame.LTEventCenter).Assembly };
+        var types = assemblies.SelectMany(a => a.GetTypes()).ToList();
+        // Closed generic bases (a MonoSingleton<T> of a class) hold their own statics.
+        types.AddRange(types.Select(t => t.BaseType).Where(b => b != null && b.IsConstructedGenericType).Distinct().ToList());
+        foreach (var type in types)
+        {
+            if (type.ContainsGenericParameters || (type.Namespace ?? "").StartsWith("UnityEngine"))
+            {
+                continue;
+            }
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.IsLiteral)
+                {
+                    continue;
+                }
+                object value = field.GetValue(null);
+                if (value != null && !(value is Array) && (value is IDictionary || value is IList || value.GetType().GetMethod("Clear", Type.EmptyTypes) != null && value is IEnumerable))
+                {
+                    value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
+                }
+                else if (!field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
+        }
+    }
+}
