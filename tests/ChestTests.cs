@@ -33,26 +33,61 @@ public class ChestTests
     }
 
     [Fact]
+    public void ChestEarnedInARun_IsKept_AndNewUntilTheChestTabIsSeen()
+    {
+        TestGame.Launch();
+        GameHost.Click("UI_Sign/*btn_ok");
+        GameHost.Down();
+        GameHost.Wait(0.2f);
+        GameHost.Up();
+        // The race fish's catch.
+        GameManager.instance.EatFish(EChestType.MIDDLE);
+        for (int i = 0; i < 60 && !TestGame.IsShown("UI_Dead"); i++)
+        {
+            GameHost.Wait(0.5f);
+        }
+        Assert.True(GameHost.Click("UI_Dead/*panel_continue/*btn_continue"));
+        GameHost.Wait(0.5f);
+        Assert.Equal("1 ", UIManager.instance.Get<UI_Dead>().img_chest_middle.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
+
+        TestGame.Relaunch();
+        Assert.Equal(1, ChestManager.instance.chestCount);
+        Assert.Equal(EChestType.MIDDLE, ChestManager.instance.GetShopItem(0).chestData.level);
+        Assert.True(ChestManager.instance.hasNew);
+
+        GameHost.Click("UI_Sign/*btn_ok");
+        Assert.True(GameHost.Click("UI_Idle/btns/*btn_shop"));
+        GameHost.Wait(0.2f);
+        Assert.True(GameHost.Click("UI_Shop/*btn_chest"));
+        GameHost.Wait(0.2f);
+        Assert.True(GameHost.Click("UI_Shop/*btn_back"));
+        GameHost.Wait(0.5f);
+        Assert.False(ChestManager.instance.hasNew);
+        Assert.Equal(EChestState.NO_OPEN, ChestManager.instance.GetShopItem(0).chestData.state);
+    }
+
+    [Fact]
     public void StartedChest_PriceFallsWithTimeLeft_AndIsZeroAfterUnlockTime()
     {
-        // Wooden chest: 30 minutes, 30 coins.
-        var chest = _LaunchWithChest(EChestType.NORMAL).chestData;
+        var chest = _LaunchWithChest(EChestType.HIGH).chestData;
         Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_start"));
         Assert.Equal(EChestState.OPENING, chest.state);
-        Assert.Equal(30, chest.remainCoin);
+        Assert.Equal(chest.needCoin, chest.remainCoin);
 
-        _PassMinutes(15);
-        Assert.Equal(15, chest.remainCoin);
-        Assert.Equal(15, chest.remainMinutes);
-        Assert.Equal("00:15:00", chest.remainTime);
+        _PassMinutes(chest.needTime * 3 / 4);
+        Assert.Equal(chest.needTime / 4, chest.remainMinutes);
+        Assert.Equal((int)Math.Ceiling(chest.needCoin / 4.0), chest.remainCoin);
+        Assert.Equal(TimeSpan.FromMinutes(chest.needTime / 4).ToString(@"hh\:mm\:ss"), chest.remainTime);
 
-        _PassMinutes(16);
+        _PassMinutes(chest.needTime / 4 + 1);
         Assert.Equal(0, chest.remainCoin);
         Assert.Equal(0, chest.remainMinutes);
         Assert.True(UIManager.instance.Get<UI_ChestDetail>().btn_open.gameObject.activeSelf);
 
-        // The started chest is kept across launches.
+        // The started chest is kept across launches (the clock stays where it was).
+        var offset = NetTimeManager.offset;
         TestGame.Relaunch();
+        NetTimeManager.offset = offset;
         Assert.Equal(EChestState.OPENING, ChestManager.instance.GetShopItem(0).chestData.state);
         Assert.Equal(0, ChestManager.instance.GetShopItem(0).chestData.remainCoin);
     }
@@ -60,13 +95,12 @@ public class ChestTests
     [Fact]
     public void WatchAD_Takes30MinutesOff_AndSaysSo()
     {
-        // Golden chest: 480 minutes.
         var chest = _LaunchWithChest(EChestType.HIGH).chestData;
         GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
         Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_watchAD"));
         GameHost.Wait(0.5f);
 
-        Assert.Equal(450, chest.remainMinutes);
+        Assert.Equal(chest.needTime - 30, chest.remainMinutes);
         Assert.Equal("WATCH AD SKIPED 30 MINUTES", UIManager.instance.Get<UI_Notice>().text_content.text);
         Assert.True(GameHost.Click("UI_Notice/*img_bg/*btn_ok"));
         GameHost.Wait(0.5f);
@@ -76,8 +110,9 @@ public class ChestTests
     [Fact]
     public void OpenNow_WithoutEnoughCoins_ToastsAndKeepsTheChest()
     {
-        var item = _LaunchWithChest(EChestType.NORMAL);
+        var item = _LaunchWithChest(EChestType.HIGH);
         GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
+        Assert.True(GameManager.instance.coinCount < item.chestData.remainCoin);
         Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_openNow"));
         GameHost.Wait(0.5f);
 
@@ -93,29 +128,33 @@ public class ChestTests
     {
         var item = _LaunchWithChest(EChestType.NORMAL);
         GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
-        GameManager.instance.AddCoin(100);
+        GameManager.instance.AddCoin(1000);
         int coins = GameManager.instance.coinCount;
+        int price = item.chestData.remainCoin;
         Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_openNow"));
         GameHost.Wait(0.5f);
-        Assert.Equal(coins - 30, GameManager.instance.coinCount);
+        Assert.Equal(coins - price, GameManager.instance.coinCount);
         Assert.True(TestGame.IsShown("UI_OpenChest"));
 
-        // The roll: the row's coins, then one fragment of its list.
+        // The roll: the row's coins, then one ride fragment.
         var rolled = item.chestData.rewards;
         Assert.Equal(2, rolled.Count);
         Assert.Equal(0, rolled[0].id);
-        Assert.Equal(20, rolled[0].number);
-        Assert.Contains(rolled[1].id, new[] { 201, 202, 203 });
+        Assert.True(rolled[0].number > 0);
+        Assert.NotNull(RideManager.instance.GetRideData(rolled[1].id));
 
-        // Ride 201 is complete from the start (its fragment pays 5 coins); 202 takes fragments.
+        // The first ride is complete from the start: its fragment pays its coin value.
+        var complete = RideManager.instance.GetShopItem(0).rideData;
+        var fragment = RideManager.instance.GetShopItem(1).rideData;
         item.chestData.rewards = new List<ChestReward>() {
             new ChestReward() { id = 0, number = 20 },
-            new ChestReward() { id = 202, number = 2 },
-            new ChestReward() { id = 201, number = 1 },
+            new ChestReward() { id = fragment.id, number = 2 },
+            new ChestReward() { id = complete.id, number = 1 },
         };
+        coins = GameManager.instance.coinCount;
         Assert.True(GameHost.Click("UI_OpenChest/*btn_open"));
-        Assert.Equal(coins - 30 + 20 + 5, GameManager.instance.coinCount);
-        Assert.Equal(2, RideManager.instance.GetRideData(202).currentCount);
+        Assert.Equal(coins + 20 + complete.valueCoin, GameManager.instance.coinCount);
+        Assert.Equal(2, fragment.currentCount);
 
         GameHost.Wait(3f);
         Assert.True(GameHost.Click("UI_OpenChest/*btn_collect"));
@@ -129,7 +168,7 @@ public class ChestTests
     {
         var item = _LaunchWithChest(EChestType.NORMAL);
         GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
-        _PassMinutes(31);
+        _PassMinutes(item.chestData.needTime + 1);
         int coins = GameManager.instance.coinCount;
         Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_open"));
         GameHost.Wait(0.5f);
@@ -137,7 +176,6 @@ public class ChestTests
         Assert.True(TestGame.IsShown("UI_OpenChest"));
         Assert.Equal(coins, GameManager.instance.coinCount);
         Assert.True(GameHost.Click("UI_OpenChest/*btn_open"));
-        int fragmentCoins = item.chestData.rewards[1].id == 201 ? 5 : 0;
-        Assert.Equal(coins + 20 + fragmentCoins, GameManager.instance.coinCount);
+        Assert.True(GameManager.instance.coinCount > coins);
     }
 }

@@ -18,11 +18,13 @@ public class RunTests
         return GlobalUnit.followCamera.m_target;
     }
 
-    /// <summary>Touches the idle screen and keeps holding: the run starts on the swing.</summary>
+    /// <summary>Touches the idle screen and keeps holding: the run starts on the swing (the player's
+    /// state changes on the frame after the press).</summary>
     static PlayerController _StartRun()
     {
         TestGame.Launch();
         GameHost.Down();
+        GameHost.Wait(1 / 60f);
         Assert.Equal(EGameState.GAME, GameManager.instance.eState);
         return _Player();
     }

@@ -69,6 +69,8 @@ public class ShopTests
         TestGame.Launch();
         // The Sailor needs a best score of 50: nine centre rings in a row give 2 + 3 + ... + 10.
         GameHost.Down();
+        GameHost.Wait(0.2f);
+        Assert.Equal(EGameState.GAME, GameManager.instance.eState);
         for (int i = 0; i < 9; i++) {
             GameManager.instance.ThroughCenter();
         }

@@ -30,6 +30,7 @@ static class TestGame
     {
         saveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(saveFolder);
+        LTGame.Net.NetTimeManager.offset = TimeSpan.Zero;
         Relaunch();
     }
 
@@ -74,9 +75,9 @@ static class TestGame
                 {
                     value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
                 }
-                else if (!field.IsInitOnly)
+                else if (!field.IsInitOnly && !field.FieldType.IsValueType && field.FieldType != typeof(string))
                 {
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                    field.SetValue(null, null);
                 }
             }
         }

@@ -44,7 +44,7 @@ namespace LTGame.Utils
                 {
                     foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (field.IsNotSerialized)
+                        if (field.IsDefined(typeof(NonSerializedAttribute), false))
                         {
                             continue;
                         }
