@@ -6,6 +6,7 @@ using System.IO;
 /// Starts the game and reads commands from standard input:
 /// wait SECONDS, down, up, click PATH, show, quit (end of input quits too).
 /// Options: --save DIR (save folder, default ./save), --debug (debug start).
+/// RGSDK_HOST_URL points the stats at a host; unset, the stand-in stats host runs in this process.
 /// </summary>
 public static class Program
 {
@@ -19,6 +20,10 @@ public static class Program
             } else if (args[i] == "--debug") {
                 debug = true;
             }
+        }
+        // Without a stats host set, the stand-in one runs here, so RGSDK's events are printed.
+        if (Environment.GetEnvironmentVariable("RGSDK_HOST_URL") == null) {
+            StatsServer.StatsHost.StartOnFreePort();
         }
         GameHost.Launch(saveFolder, debug);
 

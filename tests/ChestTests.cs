@@ -77,7 +77,9 @@ public class ChestTests
         _PassMinutes(chest.needTime * 3 / 4);
         Assert.Equal(chest.needTime / 4, chest.remainMinutes);
         Assert.Equal((int)Math.Ceiling(chest.needCoin / 4.0), chest.remainCoin);
-        Assert.Equal(TimeSpan.FromMinutes(chest.needTime / 4).ToString(@"hh\:mm\:ss"), chest.remainTime);
+        // Whole seconds, rounded up; the real clock may tick one second meanwhile.
+        var left = TimeSpan.FromMinutes(chest.needTime / 4);
+        Assert.Contains(chest.remainTime, new[] { left.ToString(@"hh\:mm\:ss"), (left - TimeSpan.FromSeconds(1)).ToString(@"hh\:mm\:ss") });
 
         _PassMinutes(chest.needTime / 4 + 1);
         Assert.Equal(0, chest.remainCoin);

@@ -53,11 +53,16 @@ public class RunTests
         Assert.False(TestGame.IsShown("UI_Idle"));
         GameHost.Wait(0.5f);
         GameHost.Up();
-        GameHost.Wait(0.3f);
+        GameHost.Wait(0.25f);
+        Assert.False(_Player().isLinked);
         GameHost.Down();
-        GameHost.Wait(1f);
+        GameHost.Wait(0.1f);
+        Assert.True(_Player().isLinked);
         Assert.Equal(EGameState.GAME, GameManager.instance.eState);
-        Assert.True(GameManager.instance.score >= 1.5f);
+        float score = GameManager.instance.score;
+        Assert.True(score >= 0.5f);
+        GameHost.Wait(0.2f);
+        Assert.True(GameManager.instance.score > score);
 
         // Held on, the swing goes round the hook and into the ceiling.
         for (int i = 0; i < 600 && !gameOver; i++) {
@@ -115,9 +120,9 @@ public class RunTests
         Assert.True(value > 0);
         Assert.Equal(value, GameManager.instance.tokenCount);
         Assert.False(coin.activeSelf);
-        Assert.Contains(Engine.roots, r => r.GetComponent<FlyCoin>() != null);
+        GameObject flyCoin = Engine.roots.Single(r => r.GetComponent<FlyCoin>() != null);
         GameHost.Wait(1.2f);
-        Assert.DoesNotContain(Engine.roots, r => r.GetComponent<FlyCoin>() != null);
+        Assert.DoesNotContain(flyCoin, Engine.roots);
     }
 
     [Fact]

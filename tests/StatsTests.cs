@@ -5,6 +5,18 @@ using Xunit;
 
 public class StatsTests
 {
+    /// <summary>Lets the reports of earlier launches arrive, then forgets them.</summary>
+    static void _Settle()
+    {
+        int last = -1;
+        while (last != TestGame.stats.received.Count)
+        {
+            last = TestGame.stats.received.Count;
+            Thread.Sleep(300);
+        }
+        lock (TestGame.stats.received) TestGame.stats.received.Clear();
+    }
+
     static string[] _WaitPaths(int count)
     {
         var watch = Stopwatch.StartNew();
@@ -29,7 +41,7 @@ public class StatsTests
     [Fact]
     public void FirstLaunchSendsThreeEventsAndTheNextNoVisitor()
     {
-        lock (TestGame.stats.received) TestGame.stats.received.Clear();
+        _Settle();
         TestGame.Launch();
         Assert.Equal(new[] { "/deviceInfo/", "/visitorInfo/", "/loginInfo/" }, _WaitPaths(3));
         var device = TestGame.stats.received[0].Value;
@@ -37,7 +49,7 @@ public class StatsTests
         Assert.Equal("10", device["gameId"]);
         Assert.Equal("0", TestGame.stats.received[2].Value["type"]);
 
-        lock (TestGame.stats.received) TestGame.stats.received.Clear();
+        _Settle();
         TestGame.Relaunch();
         Assert.Equal(new[] { "/deviceInfo/", "/loginInfo/" }, _WaitPaths(2));
     }

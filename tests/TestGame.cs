@@ -13,18 +13,7 @@ static class TestGame
 {
     public static string saveFolder;
     /// <summary>The stats host the game reports to during the tests, on this machine.</summary>
-    public static readonly StatsServer.StatsHost stats = _StartStats();
-
-    static StatsServer.StatsHost _StartStats()
-    {
-        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var host = new StatsServer.StatsHost(port) { onLine = null };
-        Environment.SetEnvironmentVariable("RGSDK_HOST_URL", host.url);
-        return host;
-    }
+    public static readonly StatsServer.StatsHost stats = StatsServer.StatsHost.StartOnFreePort();
 
     public static void Launch()
     {

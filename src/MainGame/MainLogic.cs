@@ -2,7 +2,6 @@ using LTGame;
 using MainGame.Stage;
 using UnityEngine;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Host")]
 
 namespace MainGame
 {

@@ -28,7 +28,7 @@ namespace DG.Tweening
             for (int i = 0; i < count; i++)
             {
                 Tween tween = _tweens[i];
-                if (tween._playing && !tween._killed && !tween._complete)
+                if (!tween._killed && !tween._complete)
                 {
                     tween._Advance(dt);
                 }

@@ -24,8 +24,8 @@ namespace DG.Tweening
         {
             return new Tweener(target, duration, () =>
             {
-                Vector2 from = target.anchoredPosition;
-                return e => target.anchoredPosition = new Vector2(from.x, from.y + (endValue - from.y) * e);
+                Vector3 from = target.anchoredPosition3D;
+                return e => target.anchoredPosition3D = new Vector3(from.x, from.y + (endValue - from.y) * e, from.z);
             });
         }
 

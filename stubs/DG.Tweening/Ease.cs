@@ -3,13 +3,11 @@ using System;
 
 namespace DG.Tweening
 {
+    /// <summary>Linear and OutBack as the game uses them; OutQuad is the default of a new tween.</summary>
     public enum Ease
     {
-        Unset,
         Linear,
-        InQuad,
         OutQuad,
-        InOutQuad,
         OutBack,
     }
 
@@ -22,10 +20,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear:
                     return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.OutBack:
                 {
                     // Overshoots past 1 a little near the end, then settles at 1.

@@ -28,11 +28,11 @@ namespace DG.Tweening
             {
                 DOTween._Remove(tween);
                 tween._owner = this;
-                _duration = Mathf.Max(_duration, at + tween._duration);
+                _duration = System.Math.Max(_duration, at + tween._duration);
             }
             else
             {
-                _duration = Mathf.Max(_duration, at);
+                _duration = System.Math.Max(_duration, at);
             }
             var item = new Item { at = at, tween = tween, callback = callback };
             // Kept in time order, so one long step still runs them in order.

@@ -28,7 +28,7 @@ namespace DG.Tweening
         {
             return new Tweener(target, duration, () =>
             {
-                Vector3 from = target.eulerAngles;
+                Vector3 from = target.rotation.eulerAngles;
                 Vector3 delta = new Vector3(_Short(endValue.x - from.x), _Short(endValue.y - from.y), _Short(endValue.z - from.z));
                 return e => target.rotation = Quaternion.Euler(from + delta * e);
             });
@@ -56,7 +56,7 @@ namespace DG.Tweening
                 Vector3 from = target.localScale;
                 return e =>
                 {
-                    float wave = e >= 1 ? 0 : Mathf.Sin(e * vibrato * Mathf.PI) * strength * (1 - e);
+                    float wave = e >= 1 ? 0 : (float)System.Math.Sin(e * vibrato * System.Math.PI) * strength * (1 - e);
                     target.localScale = from + new Vector3(wave, wave, wave);
                 };
             });
@@ -75,7 +75,7 @@ namespace DG.Tweening
                 {
                     Vector3 pos = Vector3.LerpUnclamped(from, endValue, e);
                     float f = e * jumps;
-                    f -= Mathf.Floor(f);
+                    f -= (float)System.Math.Floor(f);
                     if (e < 1)
                     {
                         pos.y += jumpPower * 4 * f * (1 - f);

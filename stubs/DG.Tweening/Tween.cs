@@ -12,7 +12,6 @@ namespace DG.Tweening
         internal bool _started;
         internal bool _complete;
         internal bool _killed;
-        internal bool _playing = true;
         internal Sequence _owner;
 
         /// <summary>Start of the tween: the values it moves from are read now.</summary>

@@ -3,16 +3,9 @@ namespace DG.Tweening
 {
     public static class TweenExtensions
     {
-        /// <summary>Tweens play from creation; this resumes one that was paused.</summary>
+        /// <summary>Tweens play from creation, so this only confirms it.</summary>
         public static T Play<T>(this T t) where T : Tween
         {
-            t._playing = true;
-            return t;
-        }
-
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            t._playing = false;
             return t;
         }
 

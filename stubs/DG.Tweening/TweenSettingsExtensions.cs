@@ -11,7 +11,7 @@ namespace DG.Tweening
 
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t._ease = ease == Ease.Unset ? Ease.OutQuad : ease;
+            t._ease = ease;
             return t;
         }
 

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -25,6 +26,18 @@ namespace StatsServer
             _listener.Prefixes.Add(url + "/");
             _listener.Start();
             new Thread(_Serve) { IsBackground = true }.Start();
+        }
+
+        /// <summary>Starts on a free loopback port and points RGSDK at it.</summary>
+        public static StatsHost StartOnFreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var host = new StatsHost(port);
+            Environment.SetEnvironmentVariable("RGSDK_HOST_URL", host.url);
+            return host;
         }
 
         private void _Serve()

@@ -2,14 +2,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace SuperScrollView
 {
     /// <summary>
     /// Rows are built through the callback for every index 0..count-1 on Init, SetListItemCount and RefreshAllShownItem.
-    /// Row templates are the children of the content node (the ScrollRect's content, else "Viewport/Content", else
-    /// "Content", else this node) named like the prefab name; they are kept inactive and cloned by NewListViewItem. Rows are active
+    /// Row templates are the children of the content node ("Viewport/Content" under the list, else "Content", else the
+    /// list's own node) named like the prefab name; they are kept inactive and cloned by NewListViewItem. Rows are active
     /// children of the content node, in index order, named prefab name + "_" + index (itemList0_0, itemList0_1...).
     /// </summary>
     public class LoopListView2 : MonoBehaviour
@@ -68,22 +67,16 @@ namespace SuperScrollView
                 template.gameObject.SetActive(false);
                 _templates[itemPrefabName] = template;
             }
-            GameObject obj = Instantiate(template.gameObject, content);
+            var obj = (GameObject)Cloner.Instantiate(template.gameObject, content, true);
             LoopListViewItem2 item = obj.GetComponent<LoopListViewItem2>() ?? obj.AddComponent<LoopListViewItem2>();
             item._prefabName = itemPrefabName;
             item._inUse = true;
-            item.ParentListView = this;
             _rows.Add(item);
             return item;
         }
 
         private Transform _Content()
         {
-            ScrollRect scroll = GetComponent<ScrollRect>();
-            if (scroll != null && scroll.content != null)
-            {
-                return scroll.content;
-            }
             return transform.Find("Viewport/Content") ?? transform.Find("Content") ?? transform;
         }
 

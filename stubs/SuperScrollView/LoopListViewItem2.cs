@@ -9,6 +9,5 @@ namespace SuperScrollView
         internal bool _inUse;
 
         public int ItemIndex { get; set; }
-        public LoopListView2 ParentListView { get; internal set; }
     }
 }

@@ -22,7 +22,7 @@ namespace UnityEngine
                 AnimationState state;
                 if (!_states.TryGetValue(name, out state))
                 {
-                    state = new AnimationState { name = name };
+                    state = new AnimationState();
                     _states[name] = state;
                 }
                 return state;
@@ -53,8 +53,6 @@ namespace UnityEngine
 
     public sealed class AnimationState
     {
-        public string name;
         public float time;
-        public float speed = 1;
     }
 }

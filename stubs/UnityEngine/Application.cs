@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static int targetFrameRate { get; set; }
-        public static bool isEditor { get { return false; } }
-        public static string persistentDataPath { get { return System.IO.Directory.GetCurrentDirectory(); } }
 
         public static void OpenURL(string url)
         {

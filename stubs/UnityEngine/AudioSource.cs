@@ -7,7 +7,6 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1;
         public bool mute;
-        public bool playOnAwake = true;
         private bool _playing;
 
         /// <summary>True from Play until Stop for a looping clip; a one-shot play is over at once.</summary>
@@ -23,16 +22,7 @@ namespace UnityEngine
             _playing = false;
         }
 
-        public void Pause()
-        {
-            _playing = false;
-        }
-
         public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }
     }

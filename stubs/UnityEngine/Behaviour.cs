@@ -22,7 +22,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
+        internal bool isActiveAndEnabled
         {
             get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; }
         }

@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        public bool orthographic;
-        public float orthographicSize = 5;
-        public float fieldOfView = 60;
+        private const float FIELD_OF_VIEW = 60;
 
         /// <summary>
         /// The first enabled camera in the scene tagged "MainCamera" (prefab node key "tag"), else the first named
@@ -45,7 +43,13 @@ namespace UnityEngine
         // World units per pixel at the given distance in front of the camera.
         private float _UnitsPerPixel(float depth)
         {
-            float halfHeight = orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            // A perspective camera: at a point on the camera's own plane (a UI root at the UI camera) one world
+            // unit is one pixel from the screen centre.
+            if (depth == 0)
+            {
+                return 1;
+            }
+            float halfHeight = Math.Abs(depth) * (float)Math.Tan(FIELD_OF_VIEW * 0.5f * Mathf.Deg2Rad);
             return halfHeight / (Screen.height * 0.5f);
         }
 
@@ -63,10 +67,6 @@ namespace UnityEngine
             Vector3 cam = transform.position;
             float depth = position.z - cam.z;
             float k = _UnitsPerPixel(depth);
-            if (k == 0)
-            {
-                k = 1;
-            }
             return new Vector3(Screen.width * 0.5f + (position.x - cam.x) / k, Screen.height * 0.5f + (position.y - cam.y) / k, depth);
         }
     }

@@ -8,7 +8,7 @@ namespace UnityEngine
 
         internal virtual bool _GetBox(out Vector2 min, out Vector2 max)
         {
-            min = max = Vector2.zero;
+            min = max = default(Vector2);
             return false;
         }
     }

@@ -16,17 +16,7 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1;
-        }
-
-        public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
+        internal static Color white { get { return new Color(1, 1, 1, 1); } }
 
         public static bool operator ==(Color lhs, Color rhs)
         {

@@ -12,19 +12,9 @@ namespace UnityEngine
             Console.Out.WriteLine(message);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Console.Out.WriteLine(string.Format(format, args));
-        }
-
         public static void LogWarning(object message)
         {
             Console.Out.WriteLine("[Warning] " + message);
-        }
-
-        public static void LogWarningFormat(string format, params object[] args)
-        {
-            Console.Out.WriteLine("[Warning] " + string.Format(format, args));
         }
 
         public static void LogError(object message)

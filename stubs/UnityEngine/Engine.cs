@@ -150,7 +150,7 @@ namespace UnityEngine
             {
                 found.AddRange(root.GetComponentsInChildren<EventSystems.EventTrigger>());
             }
-            var data = new EventSystems.PointerEventData(null) { position = Input.mousePosition };
+            var data = new EventSystems.BaseEventData();
             foreach (EventSystems.EventTrigger trigger in found)
             {
                 if (trigger.isActiveAndEnabled)

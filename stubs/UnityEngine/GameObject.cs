@@ -13,22 +13,11 @@ namespace UnityEngine
         internal bool _inScene;
         private int _layer;
 
-        public string tag = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
+        // Set from a prefab node's "tag"; Camera.main looks for "MainCamera".
+        internal string tag = "Untagged";
 
         public GameObject(string name) : this(name, false, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false, true)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
         }
 
         internal GameObject(string name, bool rect, bool inScene)
@@ -115,7 +104,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in _components)
             {
@@ -125,19 +114,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (Component c in _components)
-            {
-                if (c is T t)
-                {
-                    list.Add(t);
-                }
-            }
-            return list.ToArray();
         }
 
         /// <summary>First match on this object or below, depth first; inactive objects only with includeInactive.</summary>
@@ -180,59 +156,6 @@ namespace UnityEngine
                     return;
                 }
             }
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                T found = t._gameObject.GetComponent<T>();
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return default(T);
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
-        /// <summary>The first active scene object with this name, searched from the roots down.</summary>
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject root in Engine._roots.ToArray())
-            {
-                GameObject found = _Find(root, name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        private static GameObject _Find(GameObject go, string name)
-        {
-            if (!go._activeSelf || go._destroyed)
-            {
-                return null;
-            }
-            if (go._name == name)
-            {
-                return go;
-            }
-            foreach (Transform child in go._transform._children)
-            {
-                GameObject found = _Find(child._gameObject, name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
     }
 }

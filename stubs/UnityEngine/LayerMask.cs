@@ -12,12 +12,6 @@ namespace UnityEngine
 
         private int _mask;
 
-        public int value
-        {
-            get { return _mask; }
-            set { _mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask._mask;
@@ -38,11 +32,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < _names.Length ? _names[layer] ?? "" : "";
         }
 
         public static int GetMask(params string[] layerNames)

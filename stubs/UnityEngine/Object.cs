@@ -26,30 +26,9 @@ namespace UnityEngine
             _name = value;
         }
 
-        public int GetInstanceID()
-        {
-            return _id;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, true);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = (T)Cloner.Instantiate(original, null, false);
-            Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
-            if (t != null)
-            {
-                t.SetPositionAndRotation(position, rotation);
-            }
-            return clone;
         }
 
         /// <summary>Destroyed at the end of the current frame (of the next Engine.Step when called between frames).</summary>
@@ -61,10 +40,6 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj)
         {
             Engine._DestroyNow(obj);
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
         }
 
         /// <summary>As in Unity, a destroyed object compares equal to null.</summary>
@@ -82,11 +57,6 @@ namespace UnityEngine
         public static bool operator !=(Object x, Object y)
         {
             return !(x == y);
-        }
-
-        public static implicit operator bool(Object exists)
-        {
-            return !ReferenceEquals(exists, null) && !exists._destroyed;
         }
 
         public override bool Equals(object other)

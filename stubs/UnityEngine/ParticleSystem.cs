@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         private bool _playing;
 
-        public bool isPlaying { get { return _playing; } }
-
         public void Play()
         {
             _playing = true;

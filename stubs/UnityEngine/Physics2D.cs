@@ -6,15 +6,10 @@ namespace UnityEngine
 {
     public struct RaycastHit2D
     {
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
+        internal Collider2D _collider;
 
-        public static implicit operator bool(RaycastHit2D hit)
-        {
-            return hit.collider != null;
-        }
+        public Vector2 point { get; internal set; }
+        public Transform transform { get { return _collider != null ? _collider.transform : null; } }
     }
 
     public static class Physics2D
@@ -45,15 +40,10 @@ namespace UnityEngine
                 if (_RayBox(origin, dir, min, max, out t) && t <= distance && t < bestT)
                 {
                     bestT = t;
-                    best = new RaycastHit2D { point = origin + dir * t, distance = t, collider = box };
+                    best = new RaycastHit2D { point = origin + dir * t, _collider = box };
                 }
             }
             return best;
-        }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
-        {
-            return Raycast(origin, direction, distance, ~(1 << 2));
         }
 
         private static bool _RayBox(Vector2 o, Vector2 d, Vector2 min, Vector2 max, out float hit)

@@ -31,7 +31,7 @@ namespace UnityEngine
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        internal static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
             double half = angle * Mathf.Deg2Rad * 0.5;
@@ -39,7 +39,7 @@ namespace UnityEngine
             return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             if (n < 1e-12f)
@@ -75,7 +75,6 @@ namespace UnityEngine
                 }
                 return new Vector3(_Wrap(ex), _Wrap(ey), _Wrap(ez));
             }
-            set { this = Euler(value); }
         }
 
         private static float _Wrap(double rad)
@@ -112,26 +111,6 @@ namespace UnityEngine
                 v.x + q.w * tx + (q.y * tz - q.z * ty),
                 v.y + q.w * ty + (q.z * tx - q.x * tz),
                 v.z + q.w * tz + (q.x * ty - q.y * tx));
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
         }
 
         public override string ToString()

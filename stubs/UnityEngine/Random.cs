@@ -25,10 +25,5 @@ namespace UnityEngine
         {
             return min + (max - min) * (float)(_random.Next(0, 16777217) / 16777216.0);
         }
-
-        public static float value
-        {
-            get { return Range(0f, 1f); }
-        }
     }
 }

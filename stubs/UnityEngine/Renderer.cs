@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] private Material[] _materials = new Material[0];
-        public bool enabled = true;
 
         public Material[] sharedMaterials
         {
@@ -25,12 +24,6 @@ namespace UnityEngine
                 }
                 _materials[0] = value;
             }
-        }
-
-        public Material material
-        {
-            get { return sharedMaterial; }
-            set { sharedMaterial = value; }
         }
     }
 
@@ -57,11 +50,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position)
         {
             _positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return _positions[index];
         }
     }
 }

@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine's Screen (written from its callers, not Unity's code). A fixed portrait phone screen.
+// Part of the UnityEngine stand-in (not Unity's code): the size of the simulated screen, a portrait phone.
 namespace UnityEngine
 {
-    public static class Screen
+    internal static class Screen
     {
-        public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
+        internal const int width = 1080;
+        internal const int height = 1920;
     }
 }

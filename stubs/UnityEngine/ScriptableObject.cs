@@ -1,18 +1,7 @@
 // Stand-in for UnityEngine's ScriptableObject (written from its callers, not Unity's code).
-using System;
-
 namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
-        }
     }
 }

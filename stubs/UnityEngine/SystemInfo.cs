@@ -22,8 +22,5 @@ namespace UnityEngine
                 return _id;
             }
         }
-
-        public static string deviceModel { get { return "PC"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 }

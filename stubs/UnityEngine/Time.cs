@@ -6,8 +6,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get { return time; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float unscaledTime { get { return time; } }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 }

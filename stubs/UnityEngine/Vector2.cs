@@ -12,49 +12,35 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public static Vector2 up { get { return new Vector2(0, 1); } }
         public static Vector2 down { get { return new Vector2(0, -1); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
-        public static Vector2 left { get { return new Vector2(-1, 0); } }
 
-        public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y); } }
-        public float sqrMagnitude { get { return x * x + y * y; } }
+        internal float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y); } }
+        internal float sqrMagnitude { get { return x * x + y * y; } }
 
-        public Vector2 normalized
+        internal Vector2 normalized
         {
             get
             {
                 float m = magnitude;
-                return m > 1e-5f ? new Vector2(x / m, y / m) : zero;
+                return m > 1e-5f ? new Vector2(x / m, y / m) : new Vector2(0, 0);
             }
         }
 
-        public static float Dot(Vector2 a, Vector2 b)
+        internal static float Dot(Vector2 a, Vector2 b)
         {
             return a.x * b.x + a.y * b.y;
         }
 
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude;
-        }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static float Angle(Vector2 from, Vector2 to)
+        internal static float Angle(Vector2 from, Vector2 to)
         {
             float d = (float)System.Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
             if (d < 1e-15f)
             {
                 return 0;
             }
-            return (float)System.Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
+            return (float)System.Math.Acos(System.Math.Max(-1f, System.Math.Min(1f, Dot(from, to) / d))) * Mathf.Rad2Deg;
         }
 
         public static float SignedAngle(Vector2 from, Vector2 to)
@@ -65,10 +51,7 @@ namespace UnityEngine
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
         public static bool operator ==(Vector2 a, Vector2 b)
         {

@@ -14,24 +14,16 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0;
-        }
-
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
         public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+        internal static Vector3 forward { get { return new Vector3(0, 0, 1); } }
         public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 
-        public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y + z * z); } }
-        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+        internal float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y + z * z); } }
+        internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
 
         public Vector3 normalized
         {
@@ -42,7 +34,7 @@ namespace UnityEngine
             }
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
+        internal static float Dot(Vector3 a, Vector3 b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
@@ -57,30 +49,24 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
+        internal static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
         {
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        public static Vector3 Scale(Vector3 a, Vector3 b)
+        internal static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        public static float Angle(Vector3 from, Vector3 to)
+        internal static float Angle(Vector3 from, Vector3 to)
         {
             float d = (float)System.Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
             if (d < 1e-15f)
             {
                 return 0;
             }
-            return (float)System.Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
+            return (float)System.Math.Acos(System.Math.Max(-1f, System.Math.Min(1f, Dot(from, to) / d))) * Mathf.Rad2Deg;
         }
 
         public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
@@ -102,10 +88,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
         public static bool operator ==(Vector3 a, Vector3 b)
         {

@@ -1,23 +1,10 @@
-// Stand-in for UnityEngine.EventSystems' BaseEventData and PointerEventData (written from their callers, not Unity's code).
+// Stand-in for UnityEngine.EventSystems' BaseEventData (written from its callers, not Unity's code): what an EventTrigger entry receives.
 namespace UnityEngine.EventSystems
 {
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem)
+        internal BaseEventData()
         {
         }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position;
-
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-    }
-
-    public class EventSystem : MonoBehaviour
-    {
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         [SerializeField] private Color _color = Color.white;
-        public bool raycastTarget = true;
 
         public Color color
         {

@@ -3,15 +3,8 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [SerializeField] private float _minValue = 0;
         [SerializeField] private float _maxValue = 1;
         [SerializeField] private float _value = 0;
-
-        public float minValue
-        {
-            get { return _minValue; }
-            set { _minValue = value; }
-        }
 
         public float maxValue
         {
@@ -19,11 +12,11 @@ namespace UnityEngine.UI
             set { _maxValue = value; }
         }
 
-        /// <summary>Kept between minValue and maxValue, as in Unity.</summary>
+        /// <summary>Kept between 0 and maxValue, as in Unity.</summary>
         public float value
         {
             get { return _value; }
-            set { _value = Mathf.Clamp(value, _minValue, _maxValue); }
+            set { _value = value < 0 ? 0 : (value > _maxValue ? _maxValue : value); }
         }
     }
 }
