@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A run: started from the idle screen, scored, ended on a stick; rings, pickups, the reward stage
-/// and the race fish, met by the player as the game places them.
+/// A run: started from the idle screen, scored, ended on a stick; the player's model and camera;
+/// rings, pickups, the reward stage and the race fish, met by the player.
 /// </summary>
 public class RunTests
 {
@@ -74,6 +74,35 @@ public class RunTests
         Assert.Equal(EGameState.OVER, GameManager.instance.eState);
         GameHost.Wait(1f);
         Assert.True(TestGame.IsShown("UI_Dead"));
+    }
+
+    [Fact]
+    public void ThePlayerWearsTheSelectedCharacterAndRide()
+    {
+        TestGame.Launch();
+        PlayerController player = _Player();
+        AutoGen.PlayerStencil row = ShopManager.instance.currentPlayer.playerConfig;
+
+        Assert.Equal(System.IO.Path.GetFileNameWithoutExtension(row.model_path) + "(Clone)", player.modelRoot.GetChild(0).name);
+        Assert.Equal(System.IO.Path.GetFileNameWithoutExtension(RideManager.instance.currentRide.rideData.modelPath) + "(Clone)",
+            player.rideRoot.transform.GetChild(0).name);
+        Assert.False(player.rideRoot.activeSelf);
+        Assert.Equal(new[] { row.swing_audio, row.move_audio, row.move2_audio, row.dead_audio },
+            new[] { player.AUDIO_PRELINK_ID, player.AUDIO_MOVE1_ID, player.AUDIO_MOVE2_ID, player.AUDIO_DEAD_ID });
+    }
+
+    [Fact]
+    public void TheCameraStartsAtTheIdleSwingAndFollowsThePlayer()
+    {
+        TestGame.Launch();
+        Transform camera = GlobalUnit.followCamera.transform;
+        Assert.True(System.Math.Abs(camera.position.x - 1) < 0.5f);
+        Assert.Equal(4, camera.position.y);
+
+        GameHost.Down();
+        GameHost.Wait(1f);
+        Assert.True(camera.position.x > 2);
+        Assert.True(System.Math.Abs(camera.position.x - (_Player().transform.position.x - 4)) < 2);
     }
 
     [Fact]

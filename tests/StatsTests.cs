@@ -1,56 +1,52 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using StatsServer;
 using Xunit;
 
 public class StatsTests
 {
-    /// <summary>Lets the reports of earlier launches arrive, then forgets them.</summary>
-    static void _Settle()
-    {
-        int last = -1;
-        while (last != TestGame.stats.received.Count)
-        {
-            last = TestGame.stats.received.Count;
-            Thread.Sleep(300);
-        }
-        lock (TestGame.stats.received) TestGame.stats.received.Clear();
-    }
-
-    static string[] _WaitPaths(int count)
+    static KeyValuePair<string, Dictionary<string, string>>[] _Wait(StatsHost stats, int count)
     {
         var watch = Stopwatch.StartNew();
-        while (watch.ElapsedMilliseconds < 10000)
+        while (stats.received.Count < count && watch.ElapsedMilliseconds < 10000)
         {
-            lock (TestGame.stats.received)
-            {
-                if (TestGame.stats.received.Count >= count)
-                {
-                    break;
-                }
-            }
             Thread.Sleep(20);
         }
         Thread.Sleep(200);
-        lock (TestGame.stats.received)
+        lock (stats.received)
         {
-            return TestGame.stats.received.Select(r => r.Key).ToArray();
+            var events = stats.received.ToArray();
+            stats.received.Clear();
+            return events;
         }
     }
 
     [Fact]
     public void FirstLaunchSendsThreeEventsAndTheNextNoVisitor()
     {
-        _Settle();
-        TestGame.Launch();
-        Assert.Equal(new[] { "/deviceInfo/", "/visitorInfo/", "/loginInfo/" }, _WaitPaths(3));
-        var device = TestGame.stats.received[0].Value;
-        Assert.Equal("pulljump", device["gameName"]);
-        Assert.Equal("10", device["gameId"]);
-        Assert.Equal("0", TestGame.stats.received[2].Value["type"]);
+        // A host of its own, so that reports of earlier tests' launches do not reach it.
+        using (var stats = StatsHost.StartOnFreePort())
+        {
+            try
+            {
+                TestGame.Launch();
+                var events = _Wait(stats, 3);
+                Assert.Equal(new[] { "/deviceInfo/", "/visitorInfo/", "/loginInfo/" }, events.Select(e => e.Key));
+                Assert.Equal("pulljump", events[0].Value["gameName"]);
+                Assert.Equal("10", events[0].Value["gameId"]);
+                Assert.Equal(events[0].Value["devNo"], events[1].Value["device"]);
+                Assert.Equal("0", events[2].Value["type"]);
 
-        _Settle();
-        TestGame.Relaunch();
-        Assert.Equal(new[] { "/deviceInfo/", "/loginInfo/" }, _WaitPaths(2));
+                TestGame.Relaunch();
+                Assert.Equal(new[] { "/deviceInfo/", "/loginInfo/" }, _Wait(stats, 2).Select(e => e.Key));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("RGSDK_HOST_URL", TestGame.stats.url);
+            }
+        }
     }
 }

@@ -72,8 +72,8 @@ namespace LTGame.UI
         internal void _Load()
         {
             _uiData.rootObj = UIManager.instance._LoadRoot(_uiData.pkgName, _uiData.uiName);
-            _uiData.rootObj.SetActive(false);
             _OnLoaded();
+            _uiData.rootObj.SetActive(false);
         }
 
         internal void _Show()
