@@ -69,4 +69,31 @@ public class IdleTests
         Assert.False(TestGame.IsShown("UI_Toast"));
         Assert.Equal(0, Engine.exceptionCount);
     }
+
+    [Fact]
+    public void TheGuideOpensOnTheFirstRunOfAFreshInstallOnly()
+    {
+        TestGame.Launch();
+        GameHost.Down();
+        Assert.True(TestGame.IsShown("UI_Guide"));
+        Assert.True(GameHost.Click("UI_Guide/*btn_ok"));
+        Assert.False(TestGame.IsShown("UI_Guide"));
+        for (int i = 0; i < 600 && GameManager.instance.eState != EGameState.OVER; i++)
+        {
+            GameHost.Wait(1 / 60f);
+        }
+
+        TestGame.Relaunch();
+        GameHost.Down();
+        Assert.False(TestGame.IsShown("UI_Guide"));
+    }
+
+    [Fact]
+    public void ADebugStartShowsTheFrameTime()
+    {
+        TestGame.Launch(debug: true);
+        GameHost.Wait(1f);
+        Assert.True(TestGame.IsShown("UI_Debug"));
+        Assert.Contains("16.7 ms", UIManager.instance.Get<UI_Debug>().text_bttom.text);
+    }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LTGame;
+using LTGame.UI;
 using MainGame;
 using UnityEngine;
 using Xunit;
@@ -187,5 +188,19 @@ public class RunTests
 
         Assert.Equal(new[] { fish.GetComponent<GameRaceFish>().chestType }, GameManager.instance.chestList);
         Assert.False(fish.activeSelf);
+    }
+
+    [Fact]
+    public void TheBigFishBannerShowsAtTwentyPoints()
+    {
+        PlayerController player = _StartRun();
+        // Held on the swing and touching nothing, the run goes on.
+        player.GetComponent<Collider2D>().enabled = false;
+        for (int i = 0; i < 300 && GameManager.instance.score < 20.05f; i++) {
+            GameHost.Wait(0.1f);
+        }
+        Assert.Equal(EGameState.GAME, GameManager.instance.eState);
+        Assert.True(TestGame.IsShown("UI_Checkpoint"));
+        Assert.True(UIManager.instance.Get<UI_Checkpoint>().img_jingyu.gameObject.activeSelf);
     }
 }

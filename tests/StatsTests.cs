@@ -28,6 +28,7 @@ public class StatsTests
     public void FirstLaunchSendsThreeEventsAndTheNextNoVisitor()
     {
         // A host of its own, so that reports of earlier tests' launches do not reach it.
+        string sharedUrl = TestGame.stats.url;
         using (var stats = StatsHost.StartOnFreePort())
         {
             try
@@ -45,7 +46,7 @@ public class StatsTests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("RGSDK_HOST_URL", TestGame.stats.url);
+                Environment.SetEnvironmentVariable("RGSDK_HOST_URL", sharedUrl);
             }
         }
     }

@@ -15,12 +15,12 @@ static class TestGame
     /// <summary>The stats host the game reports to during the tests, on this machine.</summary>
     public static readonly StatsServer.StatsHost stats = StatsServer.StatsHost.StartOnFreePort();
 
-    public static void Launch()
+    public static void Launch(bool debug = false)
     {
         saveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(saveFolder);
         LTGame.Net.NetTimeManager.offset = TimeSpan.Zero;
-        Relaunch();
+        Relaunch(debug);
     }
 
     /// <summary>A new launch on the same save folder.</summary>
