@@ -42,10 +42,7 @@ public class ChestTests
         GameHost.Up();
         // The race fish's catch.
         GameManager.instance.EatFish(EChestType.MIDDLE);
-        for (int i = 0; i < 60 && !TestGame.IsShown("UI_Dead"); i++)
-        {
-            GameHost.Wait(0.5f);
-        }
+        TestGame.WaitUntil(() => TestGame.IsShown("UI_Dead"), 30);
         Assert.True(GameHost.Click("UI_Dead/*panel_continue/*btn_continue"));
         GameHost.Wait(0.5f);
         Assert.Equal("1 ", UIManager.instance.Get<UI_Dead>().img_chest_middle.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text);
@@ -87,9 +84,7 @@ public class ChestTests
         Assert.True(UIManager.instance.Get<UI_ChestDetail>().btn_open.gameObject.activeSelf);
 
         // The started chest is kept across launches (the clock stays where it was).
-        var offset = NetTimeManager.offset;
         TestGame.Relaunch();
-        NetTimeManager.offset = offset;
         Assert.Equal(EChestState.OPENING, ChestManager.instance.GetShopItem(0).chestData.state);
         Assert.Equal(0, ChestManager.instance.GetShopItem(0).chestData.remainCoin);
     }

@@ -12,10 +12,7 @@ public class DeadTests
         GameHost.Down();
         GameHost.Wait(0.3f);
         GameHost.Up();
-        for (int i = 0; i < 1800 && GameManager.instance.eState != EGameState.OVER; i++)
-        {
-            GameHost.Wait(1 / 60f);
-        }
+        TestGame.WaitUntil(() => GameManager.instance.eState == EGameState.OVER, 30);
         Assert.True(TestGame.IsShown("UI_Dead"));
     }
 
@@ -41,7 +38,7 @@ public class DeadTests
     {
         TestGame.Launch();
         GameHost.Down();
-        GameHost.Wait(1 / 60f);
+        GameHost.Wait(GameHost.FRAME_TIME);
         GameManager.instance.AddToken(37);
         GameManager.instance.EatFish(EChestType.NORMAL);
         GameManager.instance.EatFish(EChestType.HIGH);

@@ -78,10 +78,7 @@ public class IdleTests
         Assert.True(TestGame.IsShown("UI_Guide"));
         Assert.True(GameHost.Click("UI_Guide/*btn_ok"));
         Assert.False(TestGame.IsShown("UI_Guide"));
-        for (int i = 0; i < 600 && GameManager.instance.eState != EGameState.OVER; i++)
-        {
-            GameHost.Wait(1 / 60f);
-        }
+        TestGame.WaitUntil(() => GameManager.instance.eState == EGameState.OVER, 10);
 
         TestGame.Relaunch();
         GameHost.Down();

@@ -25,7 +25,7 @@ public class RunTests
     {
         TestGame.Launch();
         GameHost.Down();
-        GameHost.Wait(1 / 60f);
+        GameHost.Wait(GameHost.FRAME_TIME);
         Assert.Equal(EGameState.GAME, GameManager.instance.eState);
         return _Player();
     }
@@ -36,7 +36,7 @@ public class RunTests
         GameObject obj = AlnoLorObjPool.instance.GetObj(key);
         obj.transform.position = _Player().transform.position;
         obj.SetActive(true);
-        GameHost.Wait(1 / 60f);
+        GameHost.Wait(GameHost.FRAME_TIME);
         return obj;
     }
 
@@ -66,9 +66,7 @@ public class RunTests
         Assert.True(GameManager.instance.score > score);
 
         // Held on, the swing goes round the hook and into the ceiling.
-        for (int i = 0; i < 600 && !gameOver; i++) {
-            GameHost.Wait(1 / 60f);
-        }
+        TestGame.WaitUntil(() => gameOver, 10);
         listener.UnRegistAll();
         Assert.True(gameOver);
         Assert.True(_Player().isConlision);
@@ -121,7 +119,7 @@ public class RunTests
         foreach (Vector3 offset in new[] { center, center, center, border, center, missed, center }) {
             GameObject ring = Object.Instantiate(Engine.LoadAsset(PORTAL_PATH) as GameObject);
             ring.transform.position = player.transform.position + offset;
-            GameHost.Wait(1 / 60f);
+            GameHost.Wait(GameHost.FRAME_TIME);
             ring.SetActive(false);
         }
         listener.UnRegistAll();
@@ -168,9 +166,7 @@ public class RunTests
 
         GameHost.Wait(3f);
         Assert.True(player.rideRoot.activeSelf);
-        for (int i = 0; i < 30 * 60 && GameManager.instance.eState == EGameState.REWARD; i++) {
-            GameHost.Wait(1 / 60f);
-        }
+        TestGame.WaitUntil(() => GameManager.instance.eState != EGameState.REWARD, 30);
         Assert.Equal(EGameState.GAME, GameManager.instance.eState);
         Assert.Equal(0, GameManager.instance.energyCount);
         Assert.False(player.rideRoot.activeSelf);
@@ -184,7 +180,7 @@ public class RunTests
         fish.transform.position = _Player().transform.position;
         fish.GetComponent<GameRaceFish>().Init();
         fish.SetActive(true);
-        GameHost.Wait(1 / 60f);
+        GameHost.Wait(GameHost.FRAME_TIME);
 
         Assert.Equal(new[] { fish.GetComponent<GameRaceFish>().chestType }, GameManager.instance.chestList);
         Assert.False(fish.activeSelf);
@@ -196,9 +192,7 @@ public class RunTests
         PlayerController player = _StartRun();
         // Held on the swing and touching nothing, the run goes on.
         player.GetComponent<Collider2D>().enabled = false;
-        for (int i = 0; i < 300 && GameManager.instance.score < 20.05f; i++) {
-            GameHost.Wait(0.1f);
-        }
+        TestGame.WaitUntil(() => GameManager.instance.score >= 20.05f, 30);
         Assert.Equal(EGameState.GAME, GameManager.instance.eState);
         Assert.True(TestGame.IsShown("UI_Checkpoint"));
         Assert.True(UIManager.instance.Get<UI_Checkpoint>().img_jingyu.gameObject.activeSelf);

@@ -75,9 +75,7 @@ public class ShopTests
             GameManager.instance.ThroughCenter();
         }
         Assert.True(GameManager.instance.score >= 50);
-        for (int i = 0; i < 1200 && GameManager.instance.eState == EGameState.GAME; i++) {
-            GameHost.Wait(1 / 60f);
-        }
+        TestGame.WaitUntil(() => GameManager.instance.eState != EGameState.GAME, 20);
         Assert.Equal(EGameState.OVER, GameManager.instance.eState);
         ShopItem sailor = ShopManager.instance.GetPlayerItem(3);
         Assert.Equal("Sailor", sailor.name);

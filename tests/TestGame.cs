@@ -17,6 +17,10 @@ static class TestGame
 
     public static void Launch(bool debug = false)
     {
+        if (saveFolder != null)
+        {
+            Directory.Delete(saveFolder, true);
+        }
         saveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(saveFolder);
         LTGame.Net.NetTimeManager.offset = TimeSpan.Zero;
@@ -28,9 +32,15 @@ static class TestGame
     {
         ResetStatics();
         GameHost.Launch(saveFolder, debug);
-        for (int i = 0; i < 600 && !IsShown("UI_Idle"); i++)
+        WaitUntil(() => IsShown("UI_Idle"), 10);
+    }
+
+    /// <summary>Runs frames until done holds or the seconds run out.</summary>
+    public static void WaitUntil(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += GameHost.FRAME_TIME)
         {
-            GameHost.Wait(1 / 60f);
+            GameHost.Wait(GameHost.FRAME_TIME);
         }
     }
 

@@ -1,5 +1,6 @@
 using LTGame;
 using LTGame.Res;
+using LTGame.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -135,6 +136,7 @@ namespace MainGame
             ADManager.instance.ShowRewardAds(() =>
             {
                 GlobalUnit.audioManager.RestoreAudio();
+                UIManager.instance.Get<UI_Shop>().WatchedAds();
                 // Unlocks and selects it, as buying does.
                 ShopManager.instance.UnlockPlayer(item.id, false);
                 LTEventCenter.SendNotify("REFRESH_SHOP_ITEM");

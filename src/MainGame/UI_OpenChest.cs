@@ -223,7 +223,7 @@ namespace MainGame
                     if (data.id != 0) {//id是0的时候，是鹏币。ride数据库的id不包含0的情况
                         RideData rideData = RideManager.instance.GetRideData(data.id);
                         if (rideData != null) {
-                            // A ride that is over its required count, or any ride of type NORMAL,
+                            // A ride that is over its required count, or a complete (PERFECTIVE) ride,
                             // is shown as its coin value.
                             if (rideData.currentCount > rideData.maxRequireCount || rideData.rideType == ERideState.PERFECTIVE) {//骑行器满级了，就变成鹏币
                                 item.ChangeToCoin();                                

@@ -8,8 +8,7 @@ namespace UnityEngine
         private const float FIELD_OF_VIEW = 60;
 
         /// <summary>
-        /// The first enabled camera in the scene tagged "MainCamera" (prefab node key "tag"), else the first named
-        /// "Main Camera", else the first enabled camera.
+        /// The first enabled camera in the scene named "Main Camera", else the first enabled camera.
         /// </summary>
         public static Camera main
         {
@@ -24,10 +23,6 @@ namespace UnityEngine
                         if (!cam._enabled)
                         {
                             continue;
-                        }
-                        if (cam._gameObject.tag == "MainCamera")
-                        {
-                            return cam;
                         }
                         if (named == null && cam._gameObject._name == "Main Camera")
                         {

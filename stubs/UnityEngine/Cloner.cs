@@ -155,7 +155,6 @@ namespace UnityEngine
             var go = new GameObject(source._name, source._transform is RectTransform, false);
             go._activeSelf = source._activeSelf;
             go.layer = source.layer;
-            go.tag = source.tag;
             go._transform._CopyFrom(source._transform);
             map[source] = go;
             map[source._transform] = go._transform;

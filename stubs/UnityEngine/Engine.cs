@@ -162,7 +162,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A cached asset, not in the scene: .prefab -> GameObject template, .asset -> ScriptableObject,
-        /// images -> Sprite, sounds -> AudioClip, .mat -> Material. A missing prefab or asset file logs an error and gives null.
+        /// images -> Sprite, sounds -> AudioClip. A missing prefab or asset file logs an error and gives null.
         /// </summary>
         public static Object LoadAsset(string path)
         {

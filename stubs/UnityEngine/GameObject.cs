@@ -13,9 +13,6 @@ namespace UnityEngine
         internal bool _inScene;
         private int _layer;
 
-        // Set from a prefab node's "tag"; Camera.main looks for "MainCamera".
-        internal string tag = "Untagged";
-
         public GameObject(string name) : this(name, false, true)
         {
         }
