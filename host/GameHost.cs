@@ -48,15 +48,14 @@ public class GameHost
     /// </summary>
     public static bool Click(string path)
     {
-        string[] names = path.Split('/');
+        int slash = path.IndexOf('/');
+        string uiName = slash < 0 ? path : path.Substring(0, slash);
         foreach (var ui in UIManager.instance.shownUIs) {
-            if (ui.uiName != names[0]) {
+            if (ui.uiName != uiName) {
                 continue;
             }
-            Transform node = ui.rootObj.transform;
-            for (int i = 1; i < names.Length && node != null; i++) {
-                node = _FindChild(node, names[i]);
-            }
+            Transform root = ui.rootObj.transform;
+            Transform node = slash < 0 ? root : root.Find(path.Substring(slash + 1));
             Button button = node == null ? null : node.GetComponent<Button>();
             if (button == null || !button.gameObject.activeInHierarchy) {
                 return false;
@@ -81,16 +80,6 @@ public class GameHost
         sb.AppendLine($"score: {game.scoreStr}  best: {game.highestScoreStr}  coins: {game.coinCount}  tokens: {game.tokenCount}  energy: {game.energyCount}  state: {game.eState}");
         sb.AppendLine($"character: {ShopManager.instance.currentPlayer?.name}  ride: {RideManager.instance.currentRide?.name}");
         return sb.ToString();
-    }
-
-    private static Transform _FindChild(Transform parent, string name)
-    {
-        for (int i = 0; i < parent.childCount; i++) {
-            if (parent.GetChild(i).name == name) {
-                return parent.GetChild(i);
-            }
-        }
-        return null;
     }
 
     private static void _AppendNodes(StringBuilder sb, Transform parent, string prefix)

@@ -8,19 +8,5 @@ namespace DG.Tweening
         {
             return t;
         }
-
-        /// <summary>Stops the tween; with complete, it first jumps to its end (and calls OnComplete).</summary>
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (t._killed || t._complete)
-            {
-                return;
-            }
-            if (complete)
-            {
-                t._Advance(float.MaxValue);
-            }
-            t._killed = true;
-        }
     }
 }

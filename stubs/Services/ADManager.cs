@@ -1,9 +1,6 @@
 // Stand-in for the game's ads and billing service (not its SDK): ads always load and show; purchases answer unpaid.
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-
-[assembly: InternalsVisibleTo("Tests")]
 
 public class ADManager
 {

@@ -16,7 +16,6 @@ namespace StatsServer
         public readonly string url;
         /// <summary>Each request as it came: the path and the decoded fields.</summary>
         public readonly List<KeyValuePair<string, Dictionary<string, string>>> received = new List<KeyValuePair<string, Dictionary<string, string>>>();
-        public Action<string> onLine = Console.WriteLine;
 
         private readonly HttpListener _listener = new HttpListener();
 
@@ -65,7 +64,7 @@ namespace StatsServer
                 {
                     line.Append($" {field.Key}={field.Value}");
                 }
-                onLine?.Invoke(line.ToString());
+                Console.WriteLine(line.ToString());
                 byte[] answer = Encoding.UTF8.GetBytes("{\"code\":0}");
                 context.Response.OutputStream.Write(answer, 0, answer.Length);
                 context.Response.Close();

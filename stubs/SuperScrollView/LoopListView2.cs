@@ -7,9 +7,9 @@ namespace SuperScrollView
 {
     /// <summary>
     /// Rows are built through the callback for every index 0..count-1 on Init, SetListItemCount and RefreshAllShownItem.
-    /// Row templates are the children of the content node ("Viewport/Content" under the list, else "Content", else the
-    /// list's own node) named like the prefab name; they are kept inactive and cloned by NewListViewItem. Rows are active
-    /// children of the content node, in index order, named prefab name + "_" + index (itemList0_0, itemList0_1...).
+    /// Row templates are the children of the content node ("Viewport/Content" under the list) named like the prefab name,
+    /// holding a LoopListViewItem2; they are kept inactive and cloned by NewListViewItem. Rows are active children of the
+    /// content node, in index order, named prefab name + "_" + index (itemList0_0, itemList0_1...).
     /// </summary>
     public class LoopListView2 : MonoBehaviour
     {
@@ -54,7 +54,7 @@ namespace SuperScrollView
                     return row;
                 }
             }
-            Transform content = _Content();
+            Transform content = transform.Find("Viewport/Content");
             Transform template;
             if (!_templates.TryGetValue(itemPrefabName, out template))
             {
@@ -67,17 +67,12 @@ namespace SuperScrollView
                 template.gameObject.SetActive(false);
                 _templates[itemPrefabName] = template;
             }
-            var obj = (GameObject)Cloner.Instantiate(template.gameObject, content, true);
-            LoopListViewItem2 item = obj.GetComponent<LoopListViewItem2>() ?? obj.AddComponent<LoopListViewItem2>();
+            GameObject obj = Cloner.Instantiate(template.gameObject, content, true);
+            LoopListViewItem2 item = obj.GetComponent<LoopListViewItem2>();
             item._prefabName = itemPrefabName;
             item._inUse = true;
             _rows.Add(item);
             return item;
-        }
-
-        private Transform _Content()
-        {
-            return transform.Find("Viewport/Content") ?? transform.Find("Content") ?? transform;
         }
 
         private void _Rebuild()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animation and AnimationState (written from their callers, not Unity's code). Nothing moves; plays are recorded.
+// Stand-in for UnityEngine's Animation and AnimationState (written from their callers, not Unity's code). Nothing moves.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,12 +8,6 @@ namespace UnityEngine
         /// <summary>Name of the clip Play() plays (not Unity's API: Unity holds an AnimationClip here).</summary>
         public string clipName = "";
         private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
-        private string _playing;
-
-        public bool isPlaying { get { return _playing != null; } }
-
-        /// <summary>The clip last played, until Stop (not Unity's API).</summary>
-        public string playingClip { get { return _playing; } }
 
         public AnimationState this[string name]
         {
@@ -36,7 +30,6 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            _playing = animation;
             this[animation].time = 0;
             return true;
         }
@@ -47,7 +40,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            _playing = null;
         }
     }
 

@@ -5,21 +5,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         public bool mute;
-        private bool _playing;
-
-        /// <summary>True from Play until Stop for a looping clip; a one-shot play is over at once.</summary>
-        public bool isPlaying { get { return _playing; } }
 
         public void Play()
         {
-            _playing = loop && clip != null;
         }
 
         public void Stop()
         {
-            _playing = false;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -84,25 +84,8 @@ namespace UnityEngine
             return IsSerializableType(t);
         }
 
-        internal static Object Instantiate(Object original, Transform parent, bool hasParent)
-        {
-            if (original is GameObject go)
-            {
-                return _InstantiateGameObject(go, parent, hasParent, null);
-            }
-            if (original is Component c)
-            {
-                return _InstantiateGameObject(c._gameObject, parent, hasParent, c);
-            }
-            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            Object clone = (Object)_NewInstance(original.GetType());
-            map[original] = clone;
-            clone._name = original._name + "(Clone)";
-            _CopyFields(original, clone, map, 0);
-            return clone;
-        }
-
-        private static Object _InstantiateGameObject(GameObject original, Transform parent, bool hasParent, Component wanted)
+        /// <summary>The game instantiates GameObjects only.</summary>
+        internal static GameObject Instantiate(GameObject original, Transform parent, bool hasParent)
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<KeyValuePair<Component, Component>>();
@@ -138,7 +121,7 @@ namespace UnityEngine
             {
                 Engine._Activate(clone);
             }
-            return wanted == null ? clone : (Object)map[wanted];
+            return clone;
         }
 
         private static void _SetInScene(GameObject go, bool inScene)

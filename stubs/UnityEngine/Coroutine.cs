@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Coroutine and yield instructions (written from their callers, not Unity's code).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,13 +11,11 @@ namespace UnityEngine
     {
         internal MonoBehaviour _owner;
         internal IEnumerator _routine;
-        internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal bool _done;
         internal Wait _wait;
         internal int _frame;
         internal int _tick;
         internal float _resumeAt;
-        internal Coroutine _waitFor;
 
         internal enum Wait
         {
@@ -26,7 +23,6 @@ namespace UnityEngine
             Seconds,
             EndOfFrame,
             FixedUpdate,
-            Coroutine,
         }
     }
 

@@ -32,7 +32,6 @@ namespace UnityEngine
                 }
                 return _dataRoot;
             }
-            set { _dataRoot = value; }
         }
 
         public static bool debugBuild { get; set; }
@@ -127,19 +126,17 @@ namespace UnityEngine
             _EndOfFrame();
         }
 
-        /// <summary>Presses the pointer: Input's button 0 is held (Down for the next frame) and active EventTriggers get PointerDown.</summary>
+        /// <summary>Presses the pointer: Input's button 0 is held and active EventTriggers get PointerDown.</summary>
         public static void PointerDown()
         {
             Input._held = true;
-            Input._downFrame = Time.frameCount + 1;
             _InvokeTriggers(EventSystems.EventTriggerType.PointerDown);
         }
 
-        /// <summary>Releases the pointer: Input's button 0 is up (Up for the next frame) and active EventTriggers get PointerUp.</summary>
+        /// <summary>Releases the pointer: Input's button 0 is up and active EventTriggers get PointerUp.</summary>
         public static void PointerUp()
         {
             Input._held = false;
-            Input._upFrame = Time.frameCount + 1;
             _InvokeTriggers(EventSystems.EventTriggerType.PointerUp);
         }
 
@@ -296,7 +293,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb)
                 {
-                    _StopCoroutines(mb, null, null);
+                    _StopCoroutines(mb);
                     if (mb._live)
                     {
                         mb._live = false;
@@ -370,15 +367,11 @@ namespace UnityEngine
                 }
                 _MarkDestroyed(go);
             }
-            else if (obj is Transform tr)
-            {
-                Debug.LogError("Destroying the transform component is not allowed; destroy the GameObject instead.");
-            }
             else if (obj is Component c)
             {
                 if (c is MonoBehaviour mb)
                 {
-                    _StopCoroutines(mb, null, null);
+                    _StopCoroutines(mb);
                     if (mb._live)
                     {
                         mb._live = false;
@@ -404,7 +397,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb && mb._awoken && !mb._destroyed)
                 {
-                    _StopCoroutines(mb, null, null);
+                    _StopCoroutines(mb);
                     _Call(mb._messages.onDestroy, mb);
                 }
             }
@@ -448,18 +441,16 @@ namespace UnityEngine
         internal static Coroutine _StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             var co = new Coroutine { _owner = owner, _routine = routine };
-            co._stack.Push(routine);
             _coroutines.Add(co);
             _Advance(co);
             return co;
         }
 
-        internal static void _StopCoroutines(MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
+        internal static void _StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in _coroutines)
             {
-                if (co._owner == (object)owner && !co._done
-                    && (routine == null || co._routine == routine) && (coroutine == null || co == coroutine))
+                if (co._owner == (object)owner && !co._done)
                 {
                     co._done = true;
                 }
@@ -486,9 +477,6 @@ namespace UnityEngine
                     case Coroutine.Wait.Seconds:
                         resume = phase == Coroutine.Wait.NextFrame && co._frame < frame && Time.time >= co._resumeAt - 1e-4f;
                         break;
-                    case Coroutine.Wait.Coroutine:
-                        resume = phase == Coroutine.Wait.NextFrame && co._waitFor._done;
-                        break;
                     case Coroutine.Wait.FixedUpdate:
                         resume = phase == Coroutine.Wait.FixedUpdate && co._frame < frame;
                         break;
@@ -505,69 +493,42 @@ namespace UnityEngine
 
         private static void _Advance(Coroutine co)
         {
-            while (!co._done)
+            bool moved;
+            try
             {
-                IEnumerator top = co._stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    co._done = true;
-                    _Exception(e);
-                    return;
-                }
-                if (co._done)
-                {
-                    return;
-                }
-                if (!moved)
-                {
-                    co._stack.Pop();
-                    if (co._stack.Count == 0)
-                    {
-                        co._done = true;
-                        return;
-                    }
-                    continue;
-                }
-                object current = top.Current;
-                co._frame = Time.frameCount;
-                co._tick = _tick;
-                if (current is IEnumerator nested)
-                {
-                    co._stack.Push(nested);
-                    continue;
-                }
-                if (current is Coroutine other)
-                {
-                    if (other._done)
-                    {
-                        continue;
-                    }
-                    co._wait = Coroutine.Wait.Coroutine;
-                    co._waitFor = other;
-                }
-                else if (current is WaitForSeconds seconds)
-                {
-                    co._wait = Coroutine.Wait.Seconds;
-                    co._resumeAt = Time.time + seconds._seconds;
-                }
-                else if (current is WaitForEndOfFrame)
-                {
-                    co._wait = Coroutine.Wait.EndOfFrame;
-                }
-                else if (current is WaitForFixedUpdate)
-                {
-                    co._wait = Coroutine.Wait.FixedUpdate;
-                }
-                else
-                {
-                    co._wait = Coroutine.Wait.NextFrame;
-                }
+                moved = co._routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                co._done = true;
+                _Exception(e);
                 return;
+            }
+            // Finished, or stopped from inside the step (its object was deactivated or destroyed).
+            if (!moved || co._done)
+            {
+                co._done = true;
+                return;
+            }
+            object current = co._routine.Current;
+            co._frame = Time.frameCount;
+            co._tick = _tick;
+            if (current is WaitForSeconds seconds)
+            {
+                co._wait = Coroutine.Wait.Seconds;
+                co._resumeAt = Time.time + seconds._seconds;
+            }
+            else if (current is WaitForEndOfFrame)
+            {
+                co._wait = Coroutine.Wait.EndOfFrame;
+            }
+            else if (current is WaitForFixedUpdate)
+            {
+                co._wait = Coroutine.Wait.FixedUpdate;
+            }
+            else
+            {
+                co._wait = Coroutine.Wait.NextFrame;
             }
         }
     }

@@ -1,6 +1,5 @@
 // Part of the UnityEngine stand-in (not Unity's code): the MonoBehaviour messages of one script type, found by reflection once.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Reflection;
@@ -69,15 +68,7 @@ namespace UnityEngine
             }
             ParameterExpression self = Expression.Parameter(typeof(MonoBehaviour), "self");
             Expression call = Expression.Call(Expression.Convert(self, mi.DeclaringType), mi);
-            Action<MonoBehaviour> action = Expression.Lambda<Action<MonoBehaviour>>(call, self).Compile();
-            if (typeof(IEnumerator).IsAssignableFrom(mi.ReturnType))
-            {
-                // A message written as a coroutine runs as one, as in Unity.
-                Func<MonoBehaviour, IEnumerator> routine = Expression.Lambda<Func<MonoBehaviour, IEnumerator>>(
-                    Expression.Convert(call, typeof(IEnumerator)), self).Compile();
-                return mb => mb.StartCoroutine(routine(mb));
-            }
-            return action;
+            return Expression.Lambda<Action<MonoBehaviour>>(call, self).Compile();
         }
     }
 }

@@ -20,23 +20,5 @@ namespace UnityEngine
             }
             return Engine._StartCoroutine(this, routine);
         }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine._StopCoroutines(this, routine, null);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                Engine._StopCoroutines(this, null, routine);
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine._StopCoroutines(this, null, null);
-        }
     }
 }

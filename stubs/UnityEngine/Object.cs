@@ -28,7 +28,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Instantiate(original, null, false);
+            return (T)(Object)Cloner.Instantiate((GameObject)(Object)original, null, false);
         }
 
         /// <summary>Destroyed at the end of the current frame (of the next Engine.Step when called between frames).</summary>

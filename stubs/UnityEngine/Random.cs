@@ -3,12 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random _random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            _random = new System.Random(seed);
-        }
+        private static readonly System.Random _random = new System.Random();
 
         /// <summary>An int in [min, max); min when max &lt;= min.</summary>
         public static int Range(int min, int max)

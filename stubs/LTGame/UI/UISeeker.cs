@@ -18,34 +18,17 @@ namespace LTGame.UI
         /// </summary>
         public T SeekUI<T>(string path)
         {
-            Transform node = _root;
-            foreach (string name in path.Split('/'))
+            Transform node = _root.Find(path);
+            if (node == null)
             {
-                node = _FindChild(node, name);
-                if (node == null)
-                {
-                    Debug.LogError("UISeeker: " + _root.name + " has no " + path);
-                    return default(T);
-                }
+                Debug.LogError("UISeeker: " + _root.name + " has no " + path);
+                return default(T);
             }
             if (typeof(T) == typeof(GameObject))
             {
                 return (T)(object)node.gameObject;
             }
             return node.GetComponent<T>();
-        }
-
-        static Transform _FindChild(Transform parent, string name)
-        {
-            for (int i = 0; i < parent.childCount; i++)
-            {
-                Transform child = parent.GetChild(i);
-                if (child.name == name)
-                {
-                    return child;
-                }
-            }
-            return null;
         }
     }
 }
