@@ -161,6 +161,20 @@ public class ChestTests
     }
 
     [Fact]
+    public void OpenedChest_IsNotPaidAgainAfterARestartBeforeCollect()
+    {
+        var item = _LaunchWithChest(EChestType.NORMAL);
+        GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
+        _PassMinutes(item.chestData.needTime + 1);
+        Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_open"));
+        GameHost.Wait(0.5f);
+        Assert.True(GameHost.Click("UI_OpenChest/*btn_open"));
+
+        TestGame.Relaunch();
+        Assert.Equal(0, ChestManager.instance.chestCount);
+    }
+
+    [Fact]
     public void ReadyChest_OpensWithoutCoins()
     {
         var item = _LaunchWithChest(EChestType.NORMAL);

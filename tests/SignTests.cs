@@ -51,4 +51,13 @@ public class SignTests
 
         Assert.Equal("42.5", UIManager.instance.Get<UI_Idle>().text_best.text);
     }
+
+    [Fact]
+    public void TheIdleMenuOpenedAgainDoesNotAddTheDaysTwice()
+    {
+        TestGame.Launch();
+        LTGame.LTEventCenter.SendNotify("OPEN_IDLE_UI");
+
+        Assert.Equal(6, UIManager.instance.Get<UI_Sign>().content_all.transform.childCount);
+    }
 }

@@ -4,7 +4,7 @@ namespace MainGame
 {
     /// <summary>
     /// Shows a chest that ChestManager.ForceOpen has opened; open plays it and pays its rewards,
-    /// collect removes it. UI_Coin is shown with it: the opening flies coins to its icon.
+    /// collect closes it. UI_Coin is shown with it: the opening flies coins to its icon.
     /// </summary>
     public class UI_OpenChestMediator : UIMediator
     {
@@ -64,6 +64,8 @@ namespace MainGame
                     RideManager.instance.AddFragment(reward.id, reward.number);
                 }
             }
+            // Removed (and saved) with its rewards paid, so a restart before collect pays nothing twice.
+            ChestManager.instance.RemoveChest(_cacheItem);
             _GetUI<UI_OpenChest>().OpenChest(rewards);
         }
 
@@ -73,7 +75,6 @@ namespace MainGame
             _GetUI<UI_OpenChest>().CollectChest(() =>
             {
                 _CloseAllUI();
-                ChestManager.instance.RemoveChest(_cacheItem);
                 LTEventCenter.SendNotify("REFRESH_SHOP_ITEM");
             });
         }

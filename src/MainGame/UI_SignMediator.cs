@@ -27,7 +27,7 @@ namespace MainGame
 
         private void _OnOpenIdle()
         {
-            if (GlobalUnit.signManager.GetCurrentSignDay().shouldShow)
+            if (GlobalUnit.signManager.GetCurrentSignDay().shouldShow && !_GetUI<UI_Sign>().isShowing)
             {
                 _OnOpenUI(null);
             }
