@@ -59,7 +59,6 @@ namespace MainGame
         NO_OPEN = 0,
         NEW_GET = 1,
         OPENING = 2,
-        CAN_OPEN = 3,
     }
 
     public enum ERideState
