@@ -16,7 +16,6 @@ namespace MainGame
         protected override void _OnRegistMsg()
         {
             _RegistMsg("OPEN_IDLE_UI", _OnOpenIdle);
-            _RegistMsg(UI_Sign.OPEN_ID, _OnOpenUI);
         }
 
         protected override void _OnBindUIEvent()
