@@ -53,8 +53,7 @@ public class ChestTests
         Assert.True(ChestManager.instance.hasNew);
 
         GameHost.Click("UI_Sign/*btn_ok");
-        Assert.True(GameHost.Click("UI_Idle/btns/*btn_shop"));
-        GameHost.Wait(0.2f);
+        TestGame.OpenShop();
         Assert.True(GameHost.Click("UI_Shop/*btn_chest"));
         GameHost.Wait(0.2f);
         Assert.True(GameHost.Click("UI_Shop/*btn_back"));
@@ -161,21 +160,7 @@ public class ChestTests
     }
 
     [Fact]
-    public void OpenedChest_IsNotPaidAgainAfterARestartBeforeCollect()
-    {
-        var item = _LaunchWithChest(EChestType.NORMAL);
-        GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
-        _PassMinutes(item.chestData.needTime + 1);
-        Assert.True(GameHost.Click("UI_ChestDetail/img_bg/*btn_open"));
-        GameHost.Wait(0.5f);
-        Assert.True(GameHost.Click("UI_OpenChest/*btn_open"));
-
-        TestGame.Relaunch();
-        Assert.Equal(0, ChestManager.instance.chestCount);
-    }
-
-    [Fact]
-    public void ReadyChest_OpensWithoutCoins()
+    public void ReadyChest_OpensWithoutCoins_AndIsNotPaidAgainAfterARestartBeforeCollect()
     {
         var item = _LaunchWithChest(EChestType.NORMAL);
         GameHost.Click("UI_ChestDetail/img_bg/*btn_start");
@@ -188,5 +173,8 @@ public class ChestTests
         Assert.Equal(coins, GameManager.instance.coinCount);
         Assert.True(GameHost.Click("UI_OpenChest/*btn_open"));
         Assert.True(GameManager.instance.coinCount > coins);
+
+        TestGame.Relaunch();
+        Assert.Equal(0, ChestManager.instance.chestCount);
     }
 }

@@ -10,13 +10,6 @@ using Xunit;
 /// </summary>
 public class ShopTests
 {
-    static void _OpenShop()
-    {
-        Assert.True(GameHost.Click("UI_Idle/btns/*btn_shop"));
-        GameHost.Wait(0.1f);
-        Assert.True(TestGame.IsShown("UI_Shop"));
-    }
-
     static UIShopItem _Cell(string itemName)
     {
         var list = UIManager.instance.Get<UI_Shop>().scrollView;
@@ -39,7 +32,7 @@ public class ShopTests
     public void BuyingACoinCharacterTakesItsPriceAndSelectsIt()
     {
         TestGame.Launch();
-        _OpenShop();
+        TestGame.OpenShop();
         var buyItem = UIManager.instance.Get<UI_BuyItem>();
 
         // The Pirate costs 500 and a new player has no coins.
@@ -87,13 +80,13 @@ public class ShopTests
         GameHost.Wait(0.5f);
         Assert.True(GameHost.Click("UI_Dead/*panel_dead/*btn_restart"));
         GameHost.Wait(0.5f);
-        _OpenShop();
+        TestGame.OpenShop();
         Assert.True(_Cell("Sailor").m_new.activeSelf);
         Assert.False(_Cell("Sailor").m_lock.activeSelf);
 
         Assert.True(GameHost.Click("UI_Shop/*btn_back"));
         Assert.Equal(EShopItemSaveState.UNUSED, sailor.unlockState);
-        _OpenShop();
+        TestGame.OpenShop();
         Assert.False(_Cell("Sailor").m_new.activeSelf);
     }
 
@@ -103,7 +96,7 @@ public class ShopTests
         TestGame.Launch();
         // What a chest's fragments give: the Dolphin needs 10.
         RideManager.instance.AddFragment(202, 10);
-        _OpenShop();
+        TestGame.OpenShop();
         Assert.True(GameHost.Click("UI_Shop/*btn_ride"));
         Assert.Equal("10/10", _Cell("Dolphin").m_progressText.text);
 

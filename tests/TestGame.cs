@@ -35,6 +35,13 @@ static class TestGame
         WaitUntil(() => IsShown("UI_Idle"), 10);
     }
 
+    public static void OpenShop()
+    {
+        Xunit.Assert.True(GameHost.Click("UI_Idle/btns/*btn_shop"));
+        GameHost.Wait(0.1f);
+        Xunit.Assert.True(IsShown("UI_Shop"));
+    }
+
     /// <summary>Runs frames until done holds or the seconds run out.</summary>
     public static void WaitUntil(Func<bool> done, float seconds)
     {
