@@ -88,6 +88,34 @@ public class ShopTests
         Assert.Equal(EShopItemSaveState.UNUSED, sailor.unlockState);
         TestGame.OpenShop();
         Assert.False(_Cell("Sailor").m_new.activeSelf);
+
+        // The Collector needs runs played with three characters: the Diver and now the Sailor give 2.
+        _ClickCell("Sailor");
+        Assert.True(GameHost.Click("UI_Shop/*btn_back"));
+        _PlayARun();
+        TestGame.OpenShop();
+        _ClickCell("Collector");
+        Assert.Equal("2/3", UIManager.instance.Get<UI_AcheiveUnlock>().text_progress.text);
+        Assert.True(GameHost.Click("UI_AcheiveUnlock/*img_bg/*btn_ok"));
+        GameManager.instance.AddCoin(500);
+        _ClickCell("Pirate");
+        Assert.True(GameHost.Click("UI_BuyItem/*img_bg/*btn_buy"));
+        Assert.True(GameHost.Click("UI_Shop/*btn_back"));
+        _PlayARun();
+        Assert.Equal(EShopItemSaveState.NEW, ShopManager.instance.GetPlayerItem(12).unlockState);
+    }
+
+    static void _PlayARun()
+    {
+        GameHost.Down();
+        GameHost.Wait(0.2f);
+        GameHost.Up();
+        TestGame.WaitUntil(() => GameManager.instance.eState == EGameState.OVER, 20);
+        GameHost.Wait(1f);
+        Assert.True(GameHost.Click("UI_Dead/*panel_continue/*btn_continue"));
+        GameHost.Wait(0.5f);
+        Assert.True(GameHost.Click("UI_Dead/*panel_dead/*btn_restart"));
+        GameHost.Wait(0.5f);
     }
 
     [Fact]

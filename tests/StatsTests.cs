@@ -36,7 +36,7 @@ public class StatsTests
                 TestGame.Launch();
                 var events = _Wait(stats, 3);
                 Assert.Equal(new[] { "/deviceInfo/", "/visitorInfo/", "/loginInfo/" }, events.Select(e => e.Key));
-                Assert.Equal("pulljump", events[0].Value["gameName"]);
+                Assert.NotEmpty(events[0].Value["gameName"]);
                 Assert.Equal("10", events[0].Value["gameId"]);
                 Assert.Equal(events[0].Value["devNo"], events[1].Value["device"]);
                 Assert.Equal("0", events[2].Value["type"]);

@@ -243,6 +243,7 @@ namespace MainGame {
         /// </summary>
         private bool _RefreshShopItems() {
             var changed = false;
+            playedItemCount = _playerList.FindAll(item => item.unlockState == EShopItemSaveState.USED).Count;
             foreach (var shopItem in _playerList) {
                 if (shopItem.isUnlocked) {
                     continue;

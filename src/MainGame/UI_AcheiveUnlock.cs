@@ -59,22 +59,18 @@ public class UI_AcheiveUnlock : BaseUGUI {
                 text_progress.text = string.Format(formatStr, (int)GameManager.instance.highestScore, cacheItem.playerConfig.numb);
                 break;
             case 1003:
-                Debug.LogError("未完成");
                 text_progress.text = string.Format(formatStr, GameManager.instance.throughCircleCount, cacheItem.playerConfig.numb);
                 break;
             case 1004:
-                Debug.LogError("未完成");
                 text_progress.text = string.Format(formatStr, GameManager.instance.throughCircleCenterCount, cacheItem.playerConfig.numb);
                 break;
             case 1005:
                 text_progress.text = string.Format(formatStr, GameManager.instance.gameCount, cacheItem.playerConfig.numb);
                 break;
             case 1006:
-                Debug.LogError("未完成");
                 text_progress.text = string.Format(formatStr, GameManager.instance.continueCircleCount, cacheItem.playerConfig.numb);
                 break;
             case 1007:
-                Debug.LogError("未完成");
                 text_progress.text = string.Format(formatStr, GameManager.instance.continueCircleCenterCount, cacheItem.playerConfig.numb);
                 break;
             case 1008:
@@ -87,7 +83,6 @@ public class UI_AcheiveUnlock : BaseUGUI {
                 text_progress.text = string.Format(formatStr, (int)GameManager.instance.reliveScore, cacheItem.playerConfig.numb);
                 break;
             case 1011:
-                Debug.LogError("未完成");
                 // Counts come from ShopManager and GameManager, which decide the same unlocks.
                 text_progress.text = string.Format(formatStr, ShopManager.instance.playedItemCount, cacheItem.playerConfig.numb);
                 break;
