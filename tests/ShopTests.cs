@@ -75,11 +75,7 @@ public class ShopTests
         Assert.Equal(EShopItemSaveState.NEW, sailor.unlockState);
         Assert.True(TestGame.IsShown("UI_SmallNotice"));
 
-        GameHost.Wait(1f);
-        Assert.True(GameHost.Click("UI_Dead/*panel_continue/*btn_continue"));
-        GameHost.Wait(0.5f);
-        Assert.True(GameHost.Click("UI_Dead/*panel_dead/*btn_restart"));
-        GameHost.Wait(0.5f);
+        _BackToTheMenu();
         TestGame.OpenShop();
         Assert.True(_Cell("Sailor").m_new.activeSelf);
         Assert.False(_Cell("Sailor").m_lock.activeSelf);
@@ -111,6 +107,12 @@ public class ShopTests
         GameHost.Wait(0.2f);
         GameHost.Up();
         TestGame.WaitUntil(() => GameManager.instance.eState == EGameState.OVER, 20);
+        _BackToTheMenu();
+    }
+
+    /// <summary>From the end of a run: the continue offer is passed by, then restart.</summary>
+    static void _BackToTheMenu()
+    {
         GameHost.Wait(1f);
         Assert.True(GameHost.Click("UI_Dead/*panel_continue/*btn_continue"));
         GameHost.Wait(0.5f);
