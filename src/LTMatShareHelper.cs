@@ -90,7 +90,7 @@ class LTMatShareHelper
                 }
                 else if (mat.shader.name == "Mobile/Diffuse" || mat.shader.name == "AlnoLor/LTTex")
                 {
-                    if (_cacheMats[i].mainTexture.name == mat.mainTexture.name)
+                    if (_cacheMats[i].mainTexture?.name == mat.mainTexture?.name)
                     {
                         return _cacheMats[i];
                     }

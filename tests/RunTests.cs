@@ -76,6 +76,22 @@ public class RunTests
     }
 
     [Fact]
+    public void AThrownRopeGrowsFromNothingAndAnEarlyReleaseLetsGo()
+    {
+        PlayerController player = _StartRun();
+        GameHost.Wait(0.5f);
+        GameHost.Up();
+        GameHost.Wait(0.25f);
+        GameHost.Down();
+        GameHost.Wait(GameHost.FRAME_TIME);
+        Assert.Equal(GameCommon.linkSpeed * GameHost.FRAME_TIME, player.linkData.currentLinkLength, 3);
+
+        GameHost.Up();
+        GameHost.Wait(GameHost.FRAME_TIME);
+        Assert.False(player.isLinked);
+    }
+
+    [Fact]
     public void ThePlayerWearsTheSelectedCharacterAndRide()
     {
         TestGame.Launch();
@@ -196,5 +212,18 @@ public class RunTests
         Assert.Equal(EGameState.GAME, GameManager.instance.eState);
         Assert.True(TestGame.IsShown("UI_Checkpoint"));
         Assert.True(UIManager.instance.Get<UI_Checkpoint>().img_jingyu.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void RingsThatLiftTheScorePastTheMarksStillBringTheFish()
+    {
+        _StartRun();
+        // 2 + 3 + 4 + 5 + 6 points between two ticks of the score timer.
+        for (int i = 0; i < 5; i++) {
+            GameManager.instance.ThroughCenter();
+        }
+        GameHost.Wait(0.2f);
+        Assert.True(TestGame.IsShown("UI_Checkpoint"));
+        Assert.Contains(Engine.roots.SelectMany(r => r.GetComponentsInChildren<GameRaceFish>()), f => f.gameObject.activeInHierarchy);
     }
 }

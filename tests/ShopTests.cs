@@ -1,5 +1,6 @@
 using System.Linq;
 using LTGame.UI;
+using LTGame.Utils;
 using MainGame;
 using UnityEngine;
 using UnityEngine.UI;
@@ -99,6 +100,37 @@ public class ShopTests
         Assert.True(GameHost.Click("UI_Shop/*btn_back"));
         _PlayARun();
         Assert.Equal(EShopItemSaveState.NEW, ShopManager.instance.GetPlayerItem(12).unlockState);
+    }
+
+    [Fact]
+    public void ASaveWhoseSelectedCharacterIsNotListedStartsAfresh()
+    {
+        TestGame.Launch();
+        ShopManager.instance.UnlockPlayer(ShopManager.instance.GetPlayerItem(1).id, false);
+        var save = LocalData.instance.GetObj<ShopSaveData>(ShopSaveData.STORE_KEY);
+        save.selectRoldID = -1;
+        LocalData.instance.SaveObj(ShopSaveData.STORE_KEY, save);
+
+        TestGame.Relaunch();
+        Assert.Equal("Diver", ShopManager.instance.currentPlayer.name);
+        Assert.Equal(EShopItemSaveState.USED, ShopManager.instance.currentPlayer.unlockState);
+        Assert.Equal(EShopItemSaveState.LOCKED, ShopManager.instance.GetPlayerItem(1).unlockState);
+    }
+
+    [Fact]
+    public void RowsLeftPartlyEmptyByTheChestTabShowEveryCharacterAgain()
+    {
+        TestGame.Launch();
+        for (int i = 0; i < 4; i++) {
+            ChestManager.instance.AddChest(EChestType.NORMAL);
+        }
+        TestGame.OpenShop();
+        Assert.True(GameHost.Click("UI_Shop/*btn_chest"));
+        Assert.True(GameHost.Click("UI_Shop/*btn_charactor"));
+
+        var rows = UIManager.instance.Get<UI_Shop>().scrollView.ShownItems;
+        Assert.Equal(ShopManager.instance.playerCount,
+            rows.SelectMany(row => row.GetComponent<UISubList>().list).Count(cell => cell.activeSelf));
     }
 
     static void _PlayARun()

@@ -24,6 +24,24 @@ public class StartTests
     }
 
     [Fact]
+    public void StickMaterialsAreSharedByTextureEvenBesideOneWithNone()
+    {
+        var texture = new Texture { name = "stick_wood" };
+        var stick = new GameObject("stick");
+        var parts = new Renderer[3];
+        for (int i = 0; i < parts.Length; i++) {
+            var part = new GameObject("part" + i);
+            part.transform.SetParent(stick.transform);
+            parts[i] = part.AddComponent<Renderer>();
+            parts[i].sharedMaterial = new Material { shader = new Shader { name = "Mobile/Diffuse" }, mainTexture = i == 1 ? null : texture };
+        }
+
+        LTMatShareHelper.instance.CacheAndReplaceMat(stick);
+        Assert.Same(parts[0].sharedMaterial, parts[2].sharedMaterial);
+        Assert.NotSame(parts[0].sharedMaterial, parts[1].sharedMaterial);
+    }
+
+    [Fact]
     public void LoginStreakGrowsOnTheNextDayOnly()
     {
         TestGame.Launch();

@@ -322,6 +322,11 @@ namespace MainGame
         bool _genFish = false;
 
         /// <summary>
+        /// The score at the last timer tick.
+        /// </summary>
+        float _lastTickScore;
+
+        /// <summary>
         /// Called every 0.1s by the timer started in StartGame. It does nothing outside the GAME
         /// state, so score stops growing during the reward stage.
         /// </summary>
@@ -330,8 +335,10 @@ namespace MainGame
             if(eState != EGameState.GAME) {
                 return ;
             }
-            float oldScore = score;
+            // Measured from the last tick, so points a ring added in between are crossed too.
+            float oldScore = _lastTickScore;
             score += 0.1f;
+            _lastTickScore = score;
             // A race fish appears only once the score crosses _lastGenFishScore. EatFish and the
             // reward-stage exit move that threshold forward.
             if(_CheckPassPoint(oldScore, score, _lastGenFishScore)) {
@@ -395,6 +402,7 @@ namespace MainGame
             this.isContinue = isContinue;
             if(!isContinue) {
                 score = 0;
+                _lastTickScore = 0;
                 _energyCount = 0;
                 _lastBigFishScore = 20f;
                 _lastGenFishScore = 5f;
@@ -588,7 +596,9 @@ namespace MainGame
 
         public void ThroughBoarder()
         {
-            // Passing the border breaks the centre streak but extends the ring streak.
+            // Passing the border breaks the centre streak (its best is kept) but extends the ring
+            // streak.
+            continueCircleCenterCount = Mathf.Max(continueCircleCenterCount, _currentContinueCenter);
             _currentContinueCenter = 0;
             _currentContinueBoarder++;
             score += 1;
@@ -599,6 +609,8 @@ namespace MainGame
 
         public void ThroughMissed()
         {
+            continueCircleCount = Mathf.Max(continueCircleCount, _currentContinueBoarder);
+            continueCircleCenterCount = Mathf.Max(continueCircleCenterCount, _currentContinueCenter);
             _currentContinueCenter = 0;
             _currentContinueBoarder = 0;
         }

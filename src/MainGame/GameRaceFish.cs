@@ -84,9 +84,9 @@ public class GameRaceFish : MonoBehaviour
 		Vector3 willPos = transform.position + _velocity * Time.deltaTime;
 
 		float inst = Vector2.SignedAngle(Vector2.right, _velocity);
-		// The facing angle is smoothed over about 0.1s to avoid snapping when the direction
-		// changes.
-		_zAngle = Mathf.SmoothDamp(_zAngle, inst, ref _angleVelocity, 0.1f);
+		// The facing angle is smoothed over about 0.1s, the short way round, to avoid snapping
+		// when the direction changes.
+		_zAngle = Mathf.SmoothDampAngle(_zAngle, inst, ref _angleVelocity, 0.1f);
 		Quaternion rot = Quaternion.Euler(0, 0, _zAngle);
 
 

@@ -35,8 +35,7 @@ namespace MainGame
             base.OnRuning(param);
             owner.velocity += GameCommon.downAddSpeed * Time.deltaTime;
             owner.transform.localPosition += owner.velocity * Time.deltaTime;
-            // Link length does not reset on entry; it keeps growing from the value left by the
-            // last throw or by idle.
+            // The rope grows from 0: CheckRaycast in OnEnter starts each throw with no length.
             owner.linkData.currentLinkLength += Time.deltaTime * GameCommon.linkSpeed;
             float part = Mathf.Clamp01(owner.linkData.currentLinkLength/ owner.linkData.linkLength);
             Vector3 pathPart = (owner.linkData.linkPos - owner.transform.localPosition) * part + owner.transform.localPosition;

@@ -190,8 +190,9 @@ namespace MainGame {
 
 
         private void _HandleGameOver(object o) {
-            // Playing a round moves the current player from NEW or UNUSED to USED.
+            // Playing a round moves the current player from NEW or UNUSED to USED, and saves it.
             this.UsePlayer(currentPlayer);
+            SaveAll();
         }
 
         /// <summary>
@@ -387,9 +388,10 @@ namespace MainGame {
 
             if (!selectedFlag) {
                 // The rebuilt save drops all earlier unlocks and selects the first player, so an
-                // unmatched selection resets progress.
+                // unmatched selection resets progress, in memory as in the save.
                 _saveData = _GenNewSaveData();
                 foreach (var item in _playerList) {
+                    item.unlockState = _saveData.GetItemState(item.id);
                     var selected = _saveData.IsPlayerSelected(item.id);
                     if (selected) {
                         SelectPlayer(item);

@@ -57,8 +57,8 @@ namespace MainGame
         int _timerId;
 
         /// <summary>
-        /// Only DayOfYear is compared, so the same calendar day in a different year counts as
-        /// already signed. A first run starts on day 1 and shows the reward.
+        /// Calendar dates are compared, so any other day, even the same day of another year, is a
+        /// new one. A first run starts on day 1 and shows the reward.
         /// </summary>
         private void _DoCheck()
         {
@@ -73,9 +73,9 @@ namespace MainGame
             }
             else
             {
-                var currentDay = currentDate.DayOfYear;
+                var currentDay = currentDate.Date;
                 var lastDate = new DateTime(_signData.lastSignTick);
-                var lastDay = lastDate.DayOfYear;
+                var lastDay = lastDate.Date;
 
 
                 // After five sign-ins nothing is shown again, which matches the five entries of

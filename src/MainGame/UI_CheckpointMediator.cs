@@ -4,6 +4,8 @@ namespace MainGame
 {
     public class UI_CheckpointMediator : UIMediator
     {
+        int _closeTimerId;
+
         public UI_CheckpointMediator()
         {
         }
@@ -20,10 +22,11 @@ namespace MainGame
         protected override void _OnOpenUI(object o)
         {
             // The payload must be a boxed int, otherwise the cast throws. The banner closes itself
-            // after four seconds.
+            // four seconds after its last opening.
             _GetUI<UI_Checkpoint>().cacheIndex = (int)o;
             base._OnOpenUI(o);
-            LTTimeManager.instance.AddTimer(4f, () => {
+            LTTimeManager.instance.RemoveTimer(_closeTimerId);
+            _closeTimerId = LTTimeManager.instance.AddTimer(4f, () => {
                 _CloseAllUI();
             }, 1);
         }

@@ -52,6 +52,11 @@ namespace MainGame
 			// destroyed when the result arrives to keep only one model.
 			LTABLoader.instance.LoadDataAsync(cacheData.modelPath, (result, obj) =>
 			{
+				// A dialog hidden before the load ends takes no model.
+				if (!isShowing)
+				{
+					return;
+				}
 				if (result)
 				{
 					if (_cacheObj != null)

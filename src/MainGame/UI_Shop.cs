@@ -95,8 +95,10 @@ namespace MainGame
 
         protected override void _OnPreShow()
         {            
-            _isChestViewed = false;
             UpdateShopItems(EShopItemType.PLAYER);
+            // Cleared after the switch to the player tab, which counts the chest tab of the last
+            // visit as left.
+            _isChestViewed = false;
             base._OnPreShow();
             // Refreshes every 0.1 s for as long as the screen is shown; only the chest tab
             // reloads.
@@ -201,7 +203,7 @@ namespace MainGame
                     sublist.list[i].SetActive(false);
                     continue;
                 }
-                // Slots hidden on an earlier use of the row are not turned back on here.
+                // SetWithData turns back on a slot hidden on an earlier use of the row.
                 shopItem.SetWithData(shopData);
             }
 

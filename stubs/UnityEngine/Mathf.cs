@@ -13,6 +13,7 @@ namespace UnityEngine
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        public static int Max(int a, int b) { return Math.Max(a, b); }
 
         public static float Clamp01(float value)
         {
@@ -38,6 +39,21 @@ namespace UnityEngine
                 currentVelocity = deltaTime > 0 ? (output - target) / deltaTime : 0;
             }
             return output;
+        }
+
+        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
+        {
+            // The target is moved to within 180 degrees of current, so the turn goes the short way.
+            float delta = (target - current) % 360f;
+            if (delta > 180f)
+            {
+                delta -= 360f;
+            }
+            else if (delta < -180f)
+            {
+                delta += 360f;
+            }
+            return SmoothDamp(current, current + delta, ref currentVelocity, smoothTime);
         }
     }
 }
