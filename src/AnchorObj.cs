@@ -5,7 +5,7 @@ public class AnchorObj : MonoBehaviour
 	/// <summary>
 	/// The angle computed here is not used; the rotation is always a fixed Euler (0, 180, 30).
 	/// </summary>
-	public void SetPostion(Vector3 fromPos, Vector3 pos)
+	public void SetPosition(Vector3 fromPos, Vector3 pos)
 	{
 		if(pos == transform.position)
 		{

@@ -30,7 +30,7 @@ abstract class BasePlayerState : BaseState {
 
     public virtual EPlayerState GetNextState()
     {
-        if(owner.isConlision) {
+        if(owner.isCollided) {
             return EPlayerState.HIT;
         }
         if(_isFinished) {

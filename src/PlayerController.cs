@@ -76,7 +76,7 @@ public class PlayerController : MonoBehaviour
 
 	public LinkData linkData { get; private set; } = new LinkData();
 
-	public bool isConlision { get; set; }
+	public bool isCollided { get; set; }
 	public bool isIdle { get; set; }
 	public bool useRotate { get; set; }
 	public bool autoRotate { get; set; }
@@ -102,7 +102,7 @@ public class PlayerController : MonoBehaviour
 	{
 		velocity = Vector3.zero;
 		cacheScale = 1f;
-		isConlision = false;
+		isCollided = false;
 		isLinked = false;
 		useRotate = false;
 		isLeft = false;
@@ -217,7 +217,7 @@ public class PlayerController : MonoBehaviour
 	{
 		int stickLayer = _stickLayer;
 		if((stickLayer & (1 << other.gameObject.layer)) != 0) {
-			isConlision = true;
+			isCollided = true;
 			return;
 		}
 		GameCoin coin = other.GetComponent<GameCoin>();
@@ -278,7 +278,7 @@ public class PlayerController : MonoBehaviour
 		if(other.name == PORTAL_CENTER) {
 			GameManager.instance.ThroughCenter();
 		} else if(other.name == PORTAL_BORDER) {
-			GameManager.instance.ThroughBoarder();
+			GameManager.instance.ThroughBorder();
 		} else {
 			GameManager.instance.ThroughMissed();
 		}

@@ -176,10 +176,10 @@ class RGSDK
             }
             sb.Append("}");
             // For example {"device":"x"} is sent as eyJkZXZpY2UiOiJ4In0=.
-            string base64Obj = sb.ToString();
+            string json = sb.ToString();
 
             //base64加密
-            byte[] bytes = Encoding.UTF8.GetBytes(base64Obj);
+            byte[] bytes = Encoding.UTF8.GetBytes(json);
             string base64 = Convert.ToBase64String(bytes);
 
             byte[] data = Encoding.UTF8.GetBytes(base64);

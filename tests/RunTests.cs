@@ -69,7 +69,7 @@ public class RunTests
         TestGame.WaitUntil(() => gameOver, 10);
         listener.UnRegistAll();
         Assert.True(gameOver);
-        Assert.True(_Player().isConlision);
+        Assert.True(_Player().isCollided);
         Assert.Equal(EGameState.OVER, GameManager.instance.eState);
         GameHost.Wait(1f);
         Assert.True(TestGame.IsShown("UI_Dead"));
@@ -177,7 +177,7 @@ public class RunTests
             _PutOnPlayer("energy");
         }
         Assert.Equal(EGameState.REWARD, GameManager.instance.eState);
-        Assert.Equal(GameManager.MAX_ENERYGY_COUNT, GameManager.instance.energyCount);
+        Assert.Equal(GameManager.MAX_ENERGY_COUNT, GameManager.instance.energyCount);
         GameHost.Up();
 
         GameHost.Wait(3f);

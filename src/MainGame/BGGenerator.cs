@@ -113,10 +113,10 @@ namespace MainGame
 			bgObj.transform.position = new Vector3(index, 0, 0);
 			bgObj.SetActive(true);
 
-			GameObject planetObj = AlnoLorObjPool.instance.GetObj("plants");
-			planetObj.transform.SetParent(_bgObj.transform);
-			planetObj.transform.position = new Vector3(index, 0, 0);
-			planetObj.SetActive(true);
+			GameObject plantsObj = AlnoLorObjPool.instance.GetObj("plants");
+			plantsObj.transform.SetParent(_bgObj.transform);
+			plantsObj.transform.position = new Vector3(index, 0, 0);
+			plantsObj.SetActive(true);
 		}
 	}
 }

@@ -91,12 +91,12 @@ namespace MainGame
         /// <summary>
         /// Energy is clamped to this value, and reaching it starts the reward stage.
         /// </summary>
-        public const int MAX_ENERYGY_COUNT = 100;
+        public const int MAX_ENERGY_COUNT = 100;
 
         /// <summary>
         /// 最后一次使用强制广告的时间
         /// </summary>
-        public float _lastWatchADTime {
+        public float lastWatchADTime {
             get;
             private set;
         }
@@ -113,7 +113,7 @@ namespace MainGame
         /// <summary>
         /// 当前连续穿过线圈的次数
         /// </summary>
-        int _currentContinueBoarder;
+        int _currentContinueBorder;
 
         /// <summary>
         /// 游戏局数
@@ -161,7 +161,7 @@ namespace MainGame
             }
         }
 
-        public string cointStr {
+        public string coinStr {
             get {
                 return System.String.Format("{0}", instance.coinCount);
             }
@@ -416,7 +416,7 @@ namespace MainGame
             _scoreTimerID = LTTimeManager.instance.AddTimer(0.1f, _TimerAddScore);
 
             _currentContinueCenter = 0;
-            _currentContinueBoarder = 0;
+            _currentContinueBorder = 0;
 
             eState = EGameState.GAME;
         }
@@ -425,13 +425,13 @@ namespace MainGame
             float time = Time.realtimeSinceStartup;
             // Returns at once if the last forced ad was under AD_SKIP_TIME seconds ago or if ads
             // are removed. Before the first ad the time is 0, so the check is against app start.
-            if(time - _lastWatchADTime < AD_SKIP_TIME || ADManager.instance.isRemovedAds) {
+            if(time - lastWatchADTime < AD_SKIP_TIME || ADManager.instance.isRemovedAds) {
                 return ;
             }
             if(ADManager.instance.isInterstitialAdsLoaded) {
                 // The time is recorded only when an ad is actually shown, so an unloaded ad does
                 // not start the cooldown.
-                _lastWatchADTime = time;
+                lastWatchADTime = time;
                 GlobalUnit.audioManager.MuteAudio();
                 ADManager.instance.ShowNormalAds(()=>{
                     GlobalUnit.audioManager.RestoreAudio();
@@ -466,8 +466,8 @@ namespace MainGame
             Debug.Log("本场游戏得分:" + score);
             // The current streaks are folded into the bests before the run ends. Streaks still
             // running at death are counted.
-            if(continueCircleCount < _currentContinueBoarder) {
-                continueCircleCount = _currentContinueBoarder;
+            if(continueCircleCount < _currentContinueBorder) {
+                continueCircleCount = _currentContinueBorder;
             }
             if(continueCircleCenterCount < _currentContinueCenter) {
                 continueCircleCenterCount = _currentContinueCenter;
@@ -505,8 +505,8 @@ namespace MainGame
             LTEventCenter.SendNotify("UPDATE_ENERGY");
             // The clamp keeps energy at the maximum. Calls that come later are ignored because the
             // coroutine sets REWARD first.
-            if(_energyCount >= MAX_ENERYGY_COUNT) {
-                _energyCount = MAX_ENERYGY_COUNT;
+            if(_energyCount >= MAX_ENERGY_COUNT) {
+                _energyCount = MAX_ENERGY_COUNT;
                 Debug.Log("触发切换场景");
                 LTEventCenter.SendNotify("CLOSE_UI_Checkpoint");
                 MonoHelper.instance.StartCoroutine(_SwitchToRewardScene());
@@ -584,7 +584,7 @@ namespace MainGame
         public void ThroughCenter()
         {
             _currentContinueCenter++;
-            _currentContinueBoarder++;
+            _currentContinueBorder++;
             // The centre bonus grows with the streak: the 1st centre gives 2, the 2nd in a row
             // gives 3, the 3rd gives 4.
             score += _currentContinueCenter + 1;
@@ -594,13 +594,13 @@ namespace MainGame
             throughCircleCount++;
         }
 
-        public void ThroughBoarder()
+        public void ThroughBorder()
         {
             // Passing the border breaks the centre streak (its best is kept) but extends the ring
             // streak.
             continueCircleCenterCount = Mathf.Max(continueCircleCenterCount, _currentContinueCenter);
             _currentContinueCenter = 0;
-            _currentContinueBoarder++;
+            _currentContinueBorder++;
             score += 1;
             LTEventCenter.SendNotify("THROUGH_PORTAL", 1);
             GlobalUnit.audioManager.PlayOneShot(7200002);
@@ -609,10 +609,10 @@ namespace MainGame
 
         public void ThroughMissed()
         {
-            continueCircleCount = Mathf.Max(continueCircleCount, _currentContinueBoarder);
+            continueCircleCount = Mathf.Max(continueCircleCount, _currentContinueBorder);
             continueCircleCenterCount = Mathf.Max(continueCircleCenterCount, _currentContinueCenter);
             _currentContinueCenter = 0;
-            _currentContinueBoarder = 0;
+            _currentContinueBorder = 0;
         }
     }
 }

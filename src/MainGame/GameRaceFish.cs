@@ -65,21 +65,21 @@ public class GameRaceFish : MonoBehaviour
 		Vector3 toVec = _targetPoint - transform.position;
 		_speed = _isFast ? 15f : 6f;
 		
-		float magicLerp = 1f;
+		float speedFactor = 1f;
 		float deltaX = transform.position.x - playerTrans.position.x;
 		// Within 2 units of the player the fish gets a 1.2x boost, but only for the fastTime
 		// budget set in Init; more than 5 units ahead it slows to 0.8x.
 		if(transform.position.x - playerTrans.position.x < 2f && _fastTime > 0)
 		{
 			_fastTime -= Time.deltaTime;
-			magicLerp = 1.2f;
+			speedFactor = 1.2f;
 		}
 		else if (transform.position.x - playerTrans.position.x > 5f)
 		{
-			magicLerp = 0.8f;
+			speedFactor = 0.8f;
 		}
 
-		_velocity = toVec.normalized * _speed * magicLerp;
+		_velocity = toVec.normalized * _speed * speedFactor;
 
 		Vector3 willPos = transform.position + _velocity * Time.deltaTime;
 

@@ -100,7 +100,7 @@ namespace MainGame
 				// the owner sits unparented or under an identity parent.
 				Vector3 anchorPos = (owner.linkData.linkPos - owner.transform.localPosition) * per + owner.transform.localPosition;
 
-				anchorObj.SetPostion(_linkStart.transform.position, anchorPos);
+				anchorObj.SetPosition(_linkStart.transform.position, anchorPos);
 
 				if (isLineRender)
 				{

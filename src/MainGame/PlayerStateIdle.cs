@@ -19,10 +19,10 @@ namespace MainGame
             _eventContainer = new LTEventContainer();
             _eventContainer.BindEvent("PRESS_START", _HandlePressStart);
             // A reward replay starts the run as a continued one, keeping the score.
-            _eventContainer.BindEvent("REWARD_REPLAY", _HandleRwardReplay);
+            _eventContainer.BindEvent("REWARD_REPLAY", _HandleRewardReplay);
         }
 
-        void _HandleRwardReplay(object o)
+        void _HandleRewardReplay(object o)
         {
             _isStarted = true;
             _isContinue = true;
@@ -109,10 +109,10 @@ namespace MainGame
                 } else {
                     Vector3 moveDir = tangent * _currentSpeed;
                     owner.velocity = moveDir;
-                    Vector3 ttt = owner.transform.localPosition + owner.velocity * Time.deltaTime;
+                    Vector3 nextPos = owner.transform.localPosition + owner.velocity * Time.deltaTime;
                     // Moving along the tangent and then projecting back to rope length keeps the
                     // distance to the hook fixed.
-                    Vector3 xpDir = (ttt - hookPos).normalized;
+                    Vector3 xpDir = (nextPos - hookPos).normalized;
                     Vector3 targetPos = hookPos + xpDir * owner.linkData.linkLength;
                     owner.transform.localPosition = targetPos;
                 }
@@ -128,7 +128,7 @@ namespace MainGame
         public override void OnExit(BaseState enterState, object param = null)
         {
             base.OnExit(enterState, param);
-            owner.isConlision = false;
+            owner.isCollided = false;
             _eventContainer.UnRegistAll();
             // Leaving idle starts the run. A hit leads only to HIT after idle, so every exit here
             // starts a game.

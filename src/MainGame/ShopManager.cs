@@ -167,7 +167,7 @@ namespace MainGame {
 
         private ShopSaveData _saveData;
         private bool _isInited;
-        private LTEventContainer _eventCotaniner;
+        private LTEventContainer _eventContainer;
         
         private static ShopManager _instance;
         public static ShopManager instance { get {
@@ -179,12 +179,12 @@ namespace MainGame {
 
         private ShopManager() {
             _playerList = new List<ShopItem>();
-            _eventCotaniner = new LTEventContainer();
+            _eventContainer = new LTEventContainer();
             // The handlers are only bound here; they start receiving events after RegistAll in
             // InitAll.
-            _eventCotaniner.BindEvent("SHOP_UNLOCK_CHECK", _HandleShopUnlockCheck);
-            _eventCotaniner.BindEvent("GAME_OVER", _HandleGameOver);
-            _eventCotaniner.BindEvent("CLOSE_SHOP_UI", _HandleShopClose);
+            _eventContainer.BindEvent("SHOP_UNLOCK_CHECK", _HandleShopUnlockCheck);
+            _eventContainer.BindEvent("GAME_OVER", _HandleGameOver);
+            _eventContainer.BindEvent("CLOSE_SHOP_UI", _HandleShopClose);
             _isInited = false;
         }
 
@@ -361,7 +361,7 @@ namespace MainGame {
             
             // Registers the shop events only after the list is built, so handlers never see an
             // empty list.
-            _eventCotaniner.RegistAll();
+            _eventContainer.RegistAll();
         }
 
 

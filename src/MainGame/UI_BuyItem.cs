@@ -62,8 +62,8 @@ public class UI_BuyItem : BaseUGUI {
         text_progress.text = string.Format(formatStr, GameManager.instance.coinCount, cacheItem.playerConfig.cost_coin);
 
         // At equal amounts buying is allowed, e.g. 500 coins against cost 500.
-        var isEnougth = (GameManager.instance.coinCount >= cacheItem.playerConfig.cost_coin);
-        if (isEnougth) {
+        var isEnough = (GameManager.instance.coinCount >= cacheItem.playerConfig.cost_coin);
+        if (isEnough) {
             this.btn_buy.gameObject.SetActive(true);
             // With two buttons shown, OK moves left to make room for buy; alone it is centred.
             btn_ok.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-147, -126, 0);

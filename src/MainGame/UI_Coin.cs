@@ -44,14 +44,14 @@ public class UI_Coin : BaseUGUI {
     }
 
     protected override void _OnPreShow() {
-        text_coin.text = GameManager.instance.cointStr;
+        text_coin.text = GameManager.instance.coinStr;
         this._HandleTokenChange();
         base._OnPreShow();
     }
 
     private void _HandleGameStart() {
         text_token.text = GameManager.instance.tokenCount + string.Empty;
-        text_coin.text = GameManager.instance.cointStr;
+        text_coin.text = GameManager.instance.coinStr;
     }
 
     private void _HandleTokenChange() {
@@ -62,12 +62,12 @@ public class UI_Coin : BaseUGUI {
     }
 
     private void _HandleCoinChange() {
-        text_coin.text = GameManager.instance.cointStr;
+        text_coin.text = GameManager.instance.coinStr;
         // The shake can leave the text scaled, so on completion scale is reset and the text
         // re-read in case the balance changed mid-shake.
         text_coin.rectTransform.DOShakeScale(0.2f, 1, 10, 90).OnComplete(() => {
             text_coin.rectTransform.localScale = Vector3.one;
-            text_coin.text = GameManager.instance.cointStr;
+            text_coin.text = GameManager.instance.coinStr;
         }).Play();
     }
 }

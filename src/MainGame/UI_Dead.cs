@@ -54,7 +54,7 @@ namespace MainGame
         /// Fraction of the ad progress bar lost per second; from a full value of 1 the offer runs
         /// out after 1 / 0.2 = 5 seconds.
         /// </summary>
-        private const float DCREASE_SPEED = 0.2f;
+        private const float DECREASE_SPEED = 0.2f;
 		
 	    public UI_Dead ()
         {
@@ -182,7 +182,7 @@ namespace MainGame
 			{
 				return;
 			}
-            progress_ad.value -= DCREASE_SPEED * Time.deltaTime;
+            progress_ad.value -= DECREASE_SPEED * Time.deltaTime;
 			if (progress_ad.value <= 0.0f)
 			{
 				SwitchToDead();

@@ -47,12 +47,12 @@ namespace MainGame
                 // With 60 frames counted over 1.0 second, the result is 60 fps and about 16.7 ms
                 // per frame. Because the check fires on the first frame at or past one second, the
                 // window can run slightly longer than one second.
-                float _Fps = count / deltaTime;
+                float fps = count / deltaTime;
                 float ms = deltaTime * 1000f / count;
 
-                string Text = string.Format(" 当前每帧渲染间隔：{0:0.0} ms ({1:0.00} 帧每秒)", ms, _Fps);
+                string text = string.Format(" 当前每帧渲染间隔：{0:0.0} ms ({1:0.00} 帧每秒)", ms, fps);
 
-                _GetUI<UI_Debug>().text_bttom.text = Text;
+                _GetUI<UI_Debug>().text_bttom.text = text;
 
                 count = 0;
                 deltaTime = 0;

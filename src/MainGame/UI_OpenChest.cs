@@ -130,9 +130,9 @@ namespace MainGame
         /// Keeps the list reference rather than a copy; the reward rows and the coin check later
         /// read it, so it must not be emptied before they run.
         /// </summary>
-        public void OpenChest(List<ChestReward> rewadList)
+        public void OpenChest(List<ChestReward> rewardList)
         {
-            _rewardList = rewadList;
+            _rewardList = rewardList;
 
             btn_open.gameObject.SetActive(false);
 

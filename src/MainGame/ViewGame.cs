@@ -87,18 +87,18 @@ namespace MainGame
 
         private ModelPlayer _player;
 
-        private LTEventContainer _eventCotainer;
+        private LTEventContainer _eventContainer;
 
         public ViewGame()
         {
-            _eventCotainer = new LTEventContainer();
+            _eventContainer = new LTEventContainer();
         }
 
         public void CreateAll()
         {
             // Event handlers are registered before loading starts, so notifications sent during
             // setup are received.
-            _eventCotainer.RegistAll();
+            _eventContainer.RegistAll();
 
             LTMultiLoader l = new LTMultiLoader();
             // 添加基本对象
@@ -235,9 +235,9 @@ namespace MainGame
 
             for (int i = 0; i < UP_COUNT; i++)
             {
-                GameObject cacheUpSitck = l.GetObj(string.Format(UP_STICK_PATH, i + 1)) as GameObject;
-                LTMatShareHelper.instance.CacheAndReplaceMat(cacheUpSitck);
-                AlnoLorObjPool.instance.AddObjPool(new AlnoLorObjPollData(cacheUpSitck.name, cacheUpSitck, 10, 20));
+                GameObject cacheUpStick = l.GetObj(string.Format(UP_STICK_PATH, i + 1)) as GameObject;
+                LTMatShareHelper.instance.CacheAndReplaceMat(cacheUpStick);
+                AlnoLorObjPool.instance.AddObjPool(new AlnoLorObjPollData(cacheUpStick.name, cacheUpStick, 10, 20));
                 yield return null;
             }
 

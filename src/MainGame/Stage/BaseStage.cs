@@ -9,7 +9,7 @@ namespace MainGame.Stage
     /// </summary>
     public abstract class BaseStage : BaseState
     {
-        protected LTEventContainer _eventContaner;
+        protected LTEventContainer _eventContainer;
         //记录下一个stage
         protected EStageType _nextStage;
         //记录上一个stage
@@ -28,14 +28,14 @@ namespace MainGame.Stage
         {
             this.owner = owner;
             this.id = (int)id;
-            _eventContaner = new LTEventContainer();
+            _eventContainer = new LTEventContainer();
             FollowEvent();
         }
         public override void OnEnter(BaseState exitState, object param)
         {
             base.OnEnter(exitState, param);
             // Handlers are registered only while the stage is active and unregistered in OnExit.
-            _eventContaner.RegistAll();
+            _eventContainer.RegistAll();
             _nextStage = EStageType.NONE;
             if (exitState != null)
             {
@@ -62,7 +62,7 @@ namespace MainGame.Stage
         public override void OnExit(BaseState enterState, object param)
         {
             base.OnExit(enterState, param);
-            _eventContaner.UnRegistAll();
+            _eventContainer.UnRegistAll();
 
         }
     }
