@@ -81,7 +81,7 @@ class RGSDK
         // A null response means the request failed and was already logged; the event is dropped.
         if (response == null) return;
         StreamReader stream = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-        string retString = stream.ReadToEnd();
+        stream.ReadToEnd();
     }
 
     private void _CallVisitorInfo()
@@ -92,7 +92,7 @@ class RGSDK
         HttpWebResponse response = CreatePostHttpResponse(_hostUrl + "/visitorInfo/", tmpDict);
         if (response == null) return;
         StreamReader stream = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-        string retString = stream.ReadToEnd();
+        stream.ReadToEnd();
     }
 
     private void _CallLoginInfo()
@@ -104,7 +104,7 @@ class RGSDK
         HttpWebResponse response = CreatePostHttpResponse(_hostUrl + "/loginInfo/", tmpDict);
         if (response == null) return;
         StreamReader stream = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
-        string retString = stream.ReadToEnd();
+        stream.ReadToEnd();
     }
 
     private static bool CheckValidationResult(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)

@@ -66,7 +66,6 @@ public class GameRaceFish : MonoBehaviour
 		_speed = _isFast ? 15f : 6f;
 		
 		float speedFactor = 1f;
-		float deltaX = transform.position.x - playerTrans.position.x;
 		// Within 2 units of the player the fish gets a 1.2x boost, but only for the fastTime
 		// budget set in Init; more than 5 units ahead it slows to 0.8x.
 		if(transform.position.x - playerTrans.position.x < 2f && _fastTime > 0)

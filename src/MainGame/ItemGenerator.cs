@@ -113,7 +113,7 @@ namespace MainGame
 
 		private void _GenCoinAndEnergy(int index)
 		{
-			coinGenStep += 1; ;
+			coinGenStep += 1;
 
 			// Rolls once every 11 columns: 40% coin, otherwise an 80% second roll for energy,
 			// which gives 48% energy and 12% nothing.
@@ -153,7 +153,7 @@ namespace MainGame
 				itemObj.transform.SetParent(_itemObj.transform);
 				itemObj.GetComponent<FishObj>().Init();
 				itemObj.transform.position = new Vector3(index, Random.Range(0.5f, 1.5f), -2);
-				itemObj.gameObject.SetActive(true);
+				itemObj.SetActive(true);
 			}
 			else
 			{

@@ -38,7 +38,6 @@ namespace MainGame
             // The rope grows from 0: CheckRaycast in OnEnter starts each throw with no length.
             owner.linkData.currentLinkLength += Time.deltaTime * GameCommon.linkSpeed;
             float part = Mathf.Clamp01(owner.linkData.currentLinkLength/ owner.linkData.linkLength);
-            Vector3 pathPart = (owner.linkData.linkPos - owner.transform.localPosition) * part + owner.transform.localPosition;
             // Reaching the full length wins over a release in the same frame.
             if(part >= 1f) {
                 _isFinished = true;

@@ -38,7 +38,7 @@ namespace MainGame
 				}
 				else
 				{
-					return ((float)currentCount / (float)maxRequireCount);
+					return (float)currentCount / maxRequireCount;
 				}
 			}
 		}

@@ -119,7 +119,7 @@ namespace MainGame {
         /// saving and notifying.
         /// </summary>
         public bool SetPlayerState(int id, EShopItemSaveState newState = EShopItemSaveState.NEW) {
-            EShopItemSaveState curState = (EShopItemSaveState)GetItemState(id);
+            EShopItemSaveState curState = GetItemState(id);
             if (curState == newState) {
                 return false;
             }

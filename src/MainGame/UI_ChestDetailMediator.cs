@@ -52,7 +52,7 @@ namespace MainGame
         {
             GlobalUnit.audioManager.PlayOneShot(7200000);
             _CloseAllUI();
-            var count = (int)_cacheItem.chestData.remainCoin;
+            var count = _cacheItem.chestData.remainCoin;
             if (count > GameManager.instance.coinCount)
             {
                 //金币不足

@@ -208,11 +208,10 @@ namespace MainGame
 			int integra = GameManager.instance.tokenCount;
 			// One coin per ten tokens, rounded down: 37 tokens give 3 coins, 9 tokens give 0.
 			int addCoin = Mathf.FloorToInt(integra / 10.0f);
-			int count = addCoin;
 			GameManager.instance.AddCoin(addCoin);
 			
 			text_integra.text = integra + "";
-			text_addcoin.text = count + "";
+			text_addcoin.text = addCoin + "";
 			
 			panel_continue.SetActive(false);
 			panel_dead.SetActive(true);
