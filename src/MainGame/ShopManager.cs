@@ -490,13 +490,12 @@ namespace MainGame {
         }
 
         /// <summary>
-        /// Requires a non-empty player list; the first player starts with state value 3 and is
-        /// selected.
+        /// Requires a non-empty player list; the first player starts USED and is selected.
         /// </summary>
         private ShopSaveData _GenNewSaveData() {
             ShopSaveData data = new ShopSaveData();
             data.saveData = new Dictionary<int, int>();
-            data.saveData[_playerList[0].id] = 3;
+            data.saveData[_playerList[0].id] = (int)EShopItemSaveState.USED;
             data.selectRoldID = _playerList[0].id;
             return data;
         }

@@ -150,15 +150,13 @@ namespace MainGame
             }
 
             // 下层楼刺
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < DOWN_COUNT; i++)
             {
-                // The loop counts must match DOWN_COUNT and UP_COUNT used when pooling, or GetObj
-                // finds no loaded asset for a missing index.
                 l.AddLoadData(string.Format(DOWN_STICK_PATH, i + 1));
             }
 
             // 上层楼刺
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < UP_COUNT; i++)
             {
                 l.AddLoadData(string.Format(UP_STICK_PATH, i + 1));
             }
