@@ -7,7 +7,7 @@ using MainGame;
 using Xunit;
 
 /// <summary>
-/// Chests (job 11): a chest earned in a run is started, priced by the time left, skipped with an
+/// Chests: a chest earned in a run is started, priced by the time left, skipped with an
 /// ad, opened now or when ready, and its rewards land.
 /// </summary>
 public class ChestTests

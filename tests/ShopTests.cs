@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The shop (jobs 9 and 10): buying a character, an achievement unlocked by a run, merging a ride.
+/// The shop: buying a character, an achievement unlocked by a run, merging a ride.
 /// </summary>
 public class ShopTests
 {
